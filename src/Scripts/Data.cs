@@ -25,6 +25,7 @@ public class DataControl : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		if (control == null) {
+			Bibliotheque.fillEmptyDictionary();
 			DontDestroyOnLoad (gameObject);
 			control = this;
 		} else if (control != this) {

@@ -872,6 +872,10 @@ public class CharacterControllerScript : MonoBehaviour {
 		depart = value;
 	}
 
+	public void setJump(bool value){
+		jump = value;
+	}
+
 	public bool getRotationBackDash(){
 		return rotationBackDash;
 	}
