@@ -59,7 +59,7 @@ public class MissileStalagtiteScript : MonoBehaviour {
 
         if (_sens == 4)
         {
-            _speedX = _maxSpeed;
+            _speedX = -_maxSpeed;
             _speedY = 0;
         }
 
@@ -67,7 +67,7 @@ public class MissileStalagtiteScript : MonoBehaviour {
         if (_sens == 3)
         {
             _speedX = 0;
-            _speedY = _maxSpeed;
+            _speedY = -_maxSpeed;
         }
 
         if (_sens == 2)

@@ -103,6 +103,7 @@ public class MushroomTrap : MonoBehaviour {
 					imgTrap.transform.localPosition = theImgPos;
 					i = i + 0.01f;
 					j = j + 0.01f;
+					k += 0.006f;
 					if (GetComponentsInChildren<Transform> ()[1].gameObject.GetComponentsInChildren<Transform> () [1].GetComponent<Light> ().intensity <= 6.9f) {
 						GetComponentsInChildren<Transform> () [1].gameObject.GetComponentsInChildren<Transform> () [1].GetComponent<Light> ().intensity += k * k;
 					}

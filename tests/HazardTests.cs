@@ -1,0 +1,194 @@
+// Hazards and level mechanics (jobs 10-16): each built as a level designer would, started as the player would.
+using UnityEngine;
+using Xunit;
+
+public class HazardTests {
+	// Un objet inactif (tourné de rot degrés) ; ses enfants sont activés tout de suite, le parent réveille l'arbre.
+	static GameObject Obj(string name, float x, float y, Transform parent = null, string tag = "Untagged", int layer = 0, float rot = 0) {
+		GameObject go = Level.Make(name, x, y, parent, tag, layer);
+		go.transform.rotation = Quaternion.Euler(0, 0, rot);
+		if (parent != null) go.SetActive(true);
+		return go;
+	}
+	static BoxCollider2D Box(GameObject go, float w, float h, bool trigger = true, float oy = 0) {
+		return Level.Add<BoxCollider2D>(go, c => { c.size = new Vector2(w, h); c.isTrigger = trigger; c.offset = new Vector2(0, oy); });
+	}
+	static GameObject On(GameObject go) { go.SetActive(true); return go; }
+	static GameController Gc { get { return Bibliotheque.bibliotheque["gameController"].GetComponent<GameController>(); } }
+	// Le perso est mort et le son d'échec joue.
+	static bool Killed() {
+		Transform s = SoundScript.instance.transform.Find("end_failure");
+		return Gc.getCharaIsDead() && s != null && s.GetComponent<AudioSource>().isPlaying;
+	}
+
+	// ---- 10. Contact hazards ----
+
+	[Theory]
+	[InlineData(0f, 3f, -0.5f)]  // au sol : pousse vers le haut
+	[InlineData(270f, 2f, 0f)]   // sur un mur : pousse vers la droite
+	public void MushroomTrapGrowsShrinksAndKills(float rot, float x, float y) {
+		BoxCollider2D box = null; Light light = null;
+		Scene.Level(() => {
+			GameObject trap = Obj("MushroomTrap", x, y, null, "Foes", 0, rot);
+			box = Box(trap, 0.7f, 0f);
+			light = Level.Add<Light>(Obj("Lumiere", x, y, Obj("Halo", x, y, trap.transform).transform));
+			Level.Add<SpriteRenderer>(Obj("Champignon", x, y, trap.transform));
+			Level.Add<MushroomTrap>(trap);
+			On(trap);
+		});
+		float maxSize = 0, maxLight = 0;
+		for (int f = 0; f < 230; f++) { Host.Frame(); maxSize = Mathf.Max(maxSize, box.size.y); maxLight = Mathf.Max(maxLight, light.intensity); }
+		Assert.True(maxSize >= 2f && maxLight > 5f, "grows to " + maxSize + ", light " + maxLight);
+		Assert.True(box.size.y <= 0 && light.intensity < maxLight - 5f, "shrinks to " + box.size.y + ", light " + light.intensity);
+		Host.Run(4f);
+		Assert.True(box.size.y > 0.5f && !Gc.getCharaIsDead(), "grows again to " + box.size.y);
+		Host.Press(KeyCode.RightArrow);
+		Host.Run(1f);
+		Assert.True(Killed());
+	}
+
+	[Fact]
+	public void PlantTakesItsRowAndTagAndKills() {
+		GameObject plant = null;
+		Scene.Level(() => {
+			On(Obj("Rangee4", 0, 0));
+			GameObject obstacles = Obj("Obstacles", 0, 0);
+			plant = Obj("Plante", 3, 0, obstacles.transform, rot: 90);
+			Box(plant, 0.6f, 0.6f);
+			Level.Add<Animator>(plant);
+			Level.Add<PlantScript>(plant);
+			On(obstacles);
+		});
+		Assert.Equal(4, plant.GetComponent<PlantScript>().getState());
+		Assert.Equal("Plant4", plant.tag);
+		Assert.Equal("Rangee4", plant.transform.parent.name);
+		Host.Press(KeyCode.RightArrow);
+		Host.Run(1f);
+		Assert.True(Killed());
+	}
+
+	static GameObject Projectile(float x, float y, Vector2 direction) {
+		GameObject p = Obj("Projectile", x, y, GameObject.Find("Projectiles").transform);
+		p.SetActive(false);
+		Level.Add<Rigidbody2D>(p, b => b.gravityScale = 0);
+		Box(p, 0.3f, 0.3f);
+		Level.Add<ProjectileScript>(p, s => s.direction = direction);
+		return On(p);
+	}
+
+	[Fact]
+	public void ProjectileFliesExpiresAndKills() {
+		GameObject away = null;
+		Scene.Level(() => { On(Obj("Projectiles", 0, 0)); away = Projectile(0, 3, new Vector2(0, 1)); });
+		Host.Run(19.8f);
+		Assert.True(away != null && away.transform.position.y > 22);
+		Host.Run(0.4f);
+		Assert.True(away == null);
+		GameObject p = Projectile(4, 0, new Vector2(-3, 0));
+		Host.Run(1.5f);
+		Assert.True(Killed() && p == null);
+	}
+
+	[Fact]
+	public void MegamolonBodyKills() {
+		Scene.Level(() => {
+			GameObject m = Obj("Megamolon", 3, 0, On(Obj("Megamolons", 0, 0)).transform, "Foes", Level.Enemies);
+			m.SetActive(false);
+			Level.Add<Rigidbody2D>(m);
+			Box(m, 0.9f, 0.9f, false);
+			Level.Add<Animator>(m);
+			Level.Add<SpriteRenderer>(m, r => r.localBounds = new Bounds(Vector3.zero, new Vector3(1, 1, 0)));
+			GameObject check = Obj("GroundCheck", 3, -0.45f, m.transform);
+			Box(Obj("Corps", 3, 0, m.transform), 1.1f, 0.9f);
+			Level.Add<BodyF1Script>(m.transform.Find("Corps").gameObject);
+			Level.Add<MegamolonScript>(m, s => {
+				s.sens = 1; s.maxSpeed = 0; s.groundCheck = check.transform;
+				s.whatIsGround = 1 << Level.Ground; s.whatIsWall = 1 << Level.Walls; s.whatIsEnemy = 1 << Level.Enemies;
+			});
+			On(m);
+		});
+		Host.Press(KeyCode.RightArrow);
+		Host.Run(1f);
+		Assert.True(Killed());
+	}
+
+	// ---- 11. Stalactite launcher ----
+
+	// Foes : [1] Missiles, puis MissileLaunchers ; chaque lanceur a sa bouche en haut (tournée avec lui).
+	static LauncherStalagtiteScript[] Launchers(params float[] xyRot) {
+		GameObject missile = Level.Make("Missile", 0, 0, null, "Missiles");
+		Level.Add<Rigidbody2D>(missile, b => b.gravityScale = 0);
+		Box(missile, 0.3f, 0.3f);
+		Level.Add<MissileStalagtiteScript>(missile);
+		Host.AddAsset("Prefabs/Foes/Missile", missile);
+		missile.SetActive(true);
+		GameObject foes = Obj("Foes", 0, 0);
+		Obj("Missiles", 0, 0, foes.transform);
+		GameObject launchers = Obj("MissileLaunchers", 0, 0, foes.transform);
+		LauncherStalagtiteScript[] result = new LauncherStalagtiteScript[xyRot.Length / 3];
+		for (int i = 0; i < result.Length; i++) {
+			GameObject l = Obj("Launcher", xyRot[3 * i], xyRot[3 * i + 1], launchers.transform);
+			Obj("Bouche", 0, 0, l.transform).transform.localPosition = new Vector3(0, 0.6f, 0);
+			l.transform.rotation = Quaternion.Euler(0, 0, xyRot[3 * i + 2]);
+			result[i] = Level.Add<LauncherStalagtiteScript>(l);
+		}
+		On(foes);
+		return result;
+	}
+
+	[Fact]
+	public void LauncherShootsMissilesThatBreakAndKill() {
+		Scene.Level(() => Launchers(3, 4, 180, 10, 2, 180), 3);
+		Transform missiles = GameObject.Find("Missiles").transform;
+		Host.Run(2.1f);
+		Assert.Equal(2, missiles.childCount);
+		Host.Run(1.1f);
+		Assert.Equal(1, missiles.childCount); // celui qui tombe au sol s'y brise
+		Assert.False(Gc.getCharaIsDead());
+		Host.Run(0.5f);
+		Assert.True(Killed());
+	}
+
+	// Le missile part dans le sens du lanceur ; après un quart de tour du niveau (Rotation), dans le sens suivant.
+	[Theory]
+	[InlineData(0f, 0, 1, 1, 0)]
+	[InlineData(270f, 1, 0, 0, -1)]
+	[InlineData(180f, 0, -1, -1, 0)]
+	[InlineData(90f, -1, 0, 0, 1)]
+	public void LauncherShootsInItsDirectionAndTurns(float rot, int x, int y, int x2, int y2) {
+		LauncherStalagtiteScript launcher = null;
+		Scene.Level(() => launcher = Launchers(10, 4, rot)[0]);
+		Transform missiles = GameObject.Find("Missiles").transform;
+		Host.Run(2.3f);
+		Transform first = missiles.GetChild(0);
+		Assert.True(Vector3.Dot(first.position - launcher.transform.position, new Vector3(x, y)) > 1f);
+		Assert.True((first.GetComponent<Rigidbody2D>().velocity - new Vector2(2 * x, 2 * y)).magnitude < 0.01f);
+		launcher.Rotation();
+		Host.Run(2f);
+		Vector2 v = missiles.GetChild(missiles.childCount - 1).GetComponent<Rigidbody2D>().velocity;
+		Assert.True((v - new Vector2(2 * x2, 2 * y2)).magnitude < 0.01f, "then " + v);
+	}
+
+	// ---- 12. Spawner ----
+
+	[Fact]
+	public void SpawnerPlaysActiveAndCyclesState() {
+		Spawner spawner = null;
+		Scene.Level(() => {
+			GameObject s = Obj("Spawner", 5, 0, On(Obj("Spawners", 0, 0)).transform);
+			s.SetActive(false);
+			Level.Add<Animator>(s);
+			spawner = Level.Add<Spawner>(s, sp => sp.state = 3);
+			On(s);
+		});
+		Animator anim = spawner.GetComponent<Animator>();
+		spawner.StartCoroutine(spawner.launchSpawn());
+		Host.Run(0.7f);
+		Assert.True(anim.GetBool("Active"));
+		Host.Run(0.1f);
+		Assert.False(anim.GetBool("Active"));
+		int[] states = new int[3];
+		for (int i = 0; i < 3; i++) { spawner.ChangeState(); states[i] = spawner.state; }
+		Assert.Equal(new[] { 4, 1, 2 }, states);
+	}
+}
