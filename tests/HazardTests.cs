@@ -191,4 +191,147 @@ public class HazardTests {
 		for (int i = 0; i < 3; i++) { spawner.ChangeState(); states[i] = spawner.state; }
 		Assert.Equal(new[] { 4, 1, 2 }, states);
 	}
+
+	// ---- 13. Catapult ----
+
+	// La base est du côté opposé au lancer (state 1 haut, 2 droite, 3 bas, 4 gauche).
+	static CatapulteScript Catapult(float x, float y, int state) {
+		GameObject c = Obj("catapult", x, y, null, "Bumper");
+		Box(c, 0.6f, 1f);
+		Level.Add<Animator>(c);
+		Level.Add<SpriteRenderer>(c);
+		Vector2 back = state == 1 ? Vector2.down : state == 2 ? Vector2.left : state == 3 ? Vector2.up : Vector2.right;
+		Transform b = Obj("Base", x + back.x * 0.5f, y + back.y * 0.5f, c.transform).transform;
+		CatapulteScript script = Level.Add<CatapulteScript>(c, k => { k.state = state; k.baseCatapulte = b; });
+		On(c);
+		return script;
+	}
+
+	static Enemy2Script Crawler(float x, float y, int sens) {
+		GameObject e = Obj("enemy2", x, y, On(Obj("Category2", 0, 0)).transform, "Rampant", Level.Enemies);
+		e.SetActive(false);
+		Level.Add<Rigidbody2D>(e, b => b.gravityScale = 0);
+		Box(e, 0.3f, 0.3f, false);
+		Box(e, 0.4f, 0.4f);
+		Level.Add<Animator>(e);
+		Level.Add<SpriteRenderer>(e);
+		Enemy2Script s = Level.Add<Enemy2Script>(e, k => { k.state = 1; k.sens = sens; k.speed = 1; k.tabFace = new Sprite[6]; k.whatIsWall = 1 << Level.Ground; });
+		On(e);
+		return s;
+	}
+
+	[Fact]
+	public void CatapultLaunchesPlayerAndCrawler() {
+		Enemy2Script crawler = null;
+		CharacterControllerScript chara = Scene.Level(() => { Catapult(2, 0, 1); crawler = Crawler(3, -0.35f, -1); });
+		Host.Press(KeyCode.RightArrow);
+		Host.Run(1f);
+		Assert.True(chara.transform.position.y > 8, "vridniX at " + chara.transform.position);
+		Assert.True(crawler.state == 0 && crawler.transform.position.y > 2, "crawler " + crawler.state + " at " + crawler.transform.position);
+		Assert.False(Gc.getCharaIsDead());
+	}
+
+	[Theory]
+	[InlineData(1, 2f, 0, 1)]
+	[InlineData(2, -2f, 1, 0)]
+	[InlineData(3, 2f, 0, -1)]
+	[InlineData(4, 2f, -1, 0)]
+	public void CatapultStateGivesDirection(int state, float x, int dx, int dy) {
+		CharacterControllerScript chara = Scene.Level(() => Catapult(x, 0, state));
+		Animator anim = GameObject.Find("catapult").GetComponent<Animator>();
+		Host.Press(x > 0 ? KeyCode.RightArrow : KeyCode.LeftArrow);
+		for (int f = 0; f < 50 && !anim.GetBool("shoot"); f++) Host.Frame();
+		Vector2 v = chara.GetComponent<Rigidbody2D>().velocity;
+		Assert.True(v.x * dx + v.y * dy > 15 && Mathf.Abs(v.x * dy - v.y * dx) < 6, "launched at " + v);
+	}
+
+	// ---- 14. Teleport ----
+
+	[Fact]
+	public void TeleportMovesBesideThePairWithCooldown() {
+		CharacterControllerScript chara = Scene.Level(() => {
+			GameObject.Find("Livings").tag = "Livings";
+			Level.Block("Mur", 19, 1, 1, 4, Level.Walls);
+			GameObject a = Obj("TeleportA", 3, 0, null, "Teleport"), b = Obj("TeleportB", 12, 0, null, "Teleport");
+			Box(a, 0.5f, 1f);
+			Box(b, 0.5f, 1f);
+			Level.Add<TeleportScript>(a, t => { t.secondTeleport = b; t.orientationSecond = 2; });
+			Level.Add<TeleportScript>(b, t => { t.secondTeleport = a; t.orientationSecond = 4; });
+			On(a); On(b);
+		});
+		Host.Press(KeyCode.RightArrow);
+		Host.Run(0.5f);
+		Assert.True(chara.transform.position.x > 12.5f, "after A: " + chara.transform.position); // posé contre B, qui attend 1 s
+		Host.Run(2.5f); // le mur le renvoie dans B
+		Assert.True(chara.transform.position.x < 2.5f, "after B: " + chara.transform.position);
+	}
+
+	// ---- 15. Traversable platform ----
+
+	[Fact]
+	public void TraversableLetsThePlayerThroughFromBelow() {
+		CharacterControllerScript chara = Scene.Level(() => {
+			GameObject t = Obj("Traversable", 0, 1.6f);
+			Box(t, 3, 0.2f, false);
+			Box(t, 3, 0.8f, true, -0.5f);
+			Level.Add<SpriteRenderer>(Obj("Visuel", 0, 1.6f, t.transform), r => r.localBounds = new Bounds(Vector3.zero, new Vector3(3, 0.2f, 0)));
+			Level.Add<TraversableScript>(t);
+			On(t);
+		});
+		chara.whatIsGround |= 1 << 22;
+		Host.Press(KeyCode.Space);
+		Host.Run(3f);
+		Assert.True(chara.transform.position.y > 2.1f && chara.getIsGrounded(), "vridniX at " + chara.transform.position);
+	}
+
+	// ---- 16. Breakable platform ----
+
+	// [1] les tuiles animées, GetChild(1) le sol solide, puis la zone où vridniX la sent sous lui.
+	static Breakable BreakablePlatform(float x, float y) {
+		GameObject p = Obj("Breakable", x, y);
+		Box(p, 3, 1.5f, true, 0.2f);
+		GameObject tiles = Obj("Tuiles", x, y, p.transform);
+		for (int i = -1; i <= 1; i++) Level.Add<Animator>(Obj("Tuile", x + i, y, tiles.transform));
+		Box(Obj("Plateforme", x, y, p.transform, layer: Level.Breakable), 3, 0.3f, false);
+		Box(Obj("Zone", x, y + 0.3f, p.transform, layer: Level.Breakable), 3, 0.3f);
+		Breakable b = Level.Add<Breakable>(p);
+		On(p);
+		return b;
+	}
+
+	[Fact]
+	public void BreakableBreaksUnderTheJumpAndEjectsCrawlers() {
+		Breakable platform = null; Enemy2Script crawler = null;
+		CharacterControllerScript chara = Scene.Level(() => {
+			platform = BreakablePlatform(2, 1.5f);
+			crawler = Crawler(3, 1.8f, 0);
+			GameObject.Find("vridniX").transform.position = new Vector3(1.5f, 2.2f, 0);
+		});
+		Host.Run(0.3f);
+		Assert.True(chara.transform.position.y > 2);
+		Host.Press(KeyCode.Space);
+		Host.Frame();
+		Assert.False(platform.GetUsable());
+		Assert.False(platform.transform.GetChild(1).GetComponent<Collider2D>().enabled);
+		Host.Run(0.5f);
+		Assert.True(crawler.state == 0 && crawler.GetBreakableState() == 1 && crawler.transform.position.y < 1.3f, "crawler at " + crawler.transform.position);
+		Host.Run(2.2f);
+		Assert.True(chara.transform.position.y < 0.5f, "vridniX at " + chara.transform.position); // tombé au travers
+	}
+
+	// Reconstruite après 2 s : tuiles rétablies, sol solide 0,5 s plus tard.
+	[Fact]
+	public void BreakableRebuildsAfterTwoSeconds() {
+		Breakable platform = null;
+		Scene.Level(() => platform = BreakablePlatform(6, 1.5f));
+		Animator tile = platform.transform.GetChild(0).GetChild(0).GetComponent<Animator>();
+		Collider2D floor = platform.transform.GetChild(1).GetComponent<Collider2D>();
+		platform.GoBreak();
+		Host.Run(1.96f);
+		Assert.True(!platform.GetUsable() && !tile.GetBool("ChangeEtat") && !floor.enabled);
+		Host.Run(0.1f);
+		Assert.True(platform.GetUsable() && tile.GetBool("ChangeEtat") && !floor.enabled);
+		Host.Run(0.5f);
+		Assert.True(floor.enabled);
+	}
 }
