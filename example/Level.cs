@@ -2,7 +2,7 @@
 using UnityEngine;
 
 public static class Level {
-	public const int Ground = 8, Walls = 9, Ceiling = 10, Breakable = 11, Movings = 12, Enemies = 13, Player = 14;
+	public const int Ground = 8, Walls = 9, Ceiling = 10, Breakable = 25, Movings = 12, Enemies = 13, Player = 14;
 
 	// Un objet inactif : ses champs sont réglés avant son Awake, comme dans une scène chargée.
 	public static GameObject Make(string name, float x = 0, float y = 0, Transform parent = null, string tag = "Untagged", int layer = 0) {
