@@ -76,7 +76,7 @@ public class RotationController : MonoBehaviour {
 		//Recuperation des blocs present dans le niveau en cours 
 		if (Bibliotheque.bibliotheque.ContainsKey("traversable"))
 		{traversable = Bibliotheque.bibliotheque["traversable"];}
-		if (Bibliotheque.bibliotheque.ContainsKey("bumpers"))
+		if (Bibliotheque.bibliothequeTab.ContainsKey("bumpers"))
 		{bumpers = Bibliotheque.bibliothequeTab["bumpers"];;}
 		if (Bibliotheque.bibliotheque.ContainsKey("decors"))
 		{decors = Bibliotheque.bibliotheque["decors"];}
