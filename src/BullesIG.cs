@@ -45,7 +45,7 @@ public class BullesIG : MonoBehaviour {
         if (!_finished)
         {
             _display = Physics2D.OverlapCircle(transform.position, _range, _whatIsVridnix);
-            if (_display && _type == BullesIG.leType.Hoop && !GetComponent<HoopScript>().GetFallen())
+            if (_display && (_type != BullesIG.leType.Hoop || !GetComponent<HoopScript>().GetFallen()))
             {
                 _finished = true;
                 LaunchBulle();

@@ -19,12 +19,19 @@ namespace UnityEngine.UI {
 }
 
 namespace UnityEngine.EventSystems {
-	public class EventSystem : Behaviour {
+	public class EventSystem : MonoBehaviour {
 		public static EventSystem current { get; set; }
 		public GameObject currentSelectedGameObject { get; private set; }
 		void OnEnable() { current = this; }
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+		// Le nouvel objet choisi reçoit OnSelect, comme dans Unity.
+		public void SetSelectedGameObject(GameObject selected) {
+			if (selected == currentSelectedGameObject) return;
+			currentSelectedGameObject = selected;
+			if (selected != null) foreach (ISelectHandler h in selected.GetComponents<ISelectHandler>()) h.OnSelect(new BaseEventData());
+		}
 	}
+	public class BaseEventData { }
+	public interface ISelectHandler { void OnSelect(BaseEventData eventData); }
 }
 
 namespace UnityEngine.Events {
