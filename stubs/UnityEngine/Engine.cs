@@ -17,6 +17,8 @@ namespace UnityEngine {
 		internal static IEnumerable<GameObject> Scene() { return objects.Where(g => !g.destroyed && !g.isAsset).ToArray(); }
 
 		internal static void Reset() {
+			// Les objets d'avant sont détruits : les singletons qui les gardent valent null.
+			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); coroutines.Clear(); pendingDestroy.Clear(); pendingScene = null;
 		}
 
@@ -107,6 +109,7 @@ namespace UnityEngine {
 				if (!top.MoveNext()) { co.stack.Pop(); continue; }
 				object y = top.Current;
 				if (y is IEnumerator inner) { co.stack.Push(inner); continue; }
+				co.frame = Time.frameCount;
 				if (y is WaitForSeconds w) co.wakeTime = Time.time + w.seconds;
 				else if (y is Coroutine other) co.waitFor = other;
 				return;
@@ -118,6 +121,7 @@ namespace UnityEngine {
 				if (co.done || pendingScene != null) continue;
 				if (!co.owner || !co.owner.gameObject.activeInHierarchy) { co.done = true; continue; }
 				if (co.waitFor != null) { if (!co.waitFor.done) continue; co.waitFor = null; }
+				else if (co.frame == Time.frameCount) continue; // null et WaitForSeconds : pas avant l'image suivante
 				if (Time.time + 1e-6f < co.wakeTime) continue;
 				co.wakeTime = 0;
 				Step(co);

@@ -185,6 +185,7 @@ namespace UnityEngine {
 		internal MonoBehaviour owner;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal float wakeTime;
+		internal int frame;
 		internal Coroutine waitFor;
 		internal bool done;
 	}
