@@ -112,7 +112,7 @@ public class Painting : MonoBehaviour {
 			if(transform.position.x + linePositions[k].x > toile.transform.position.x - toile.GetComponent<Renderer>().bounds.size.x/2
 				&& transform.position.x + linePositions[k].x < toile.transform.position.x + toile.GetComponent<Renderer>().bounds.size.x/2
 				&& transform.position.y + linePositions[k].y < toile.transform.position.y + toile.GetComponent<Renderer>().bounds.size.y/2
-				&& transform.position.y - linePositions[k].y > toile.transform.position.y - toile.GetComponent<Renderer>().bounds.size.y/2) {
+				&& transform.position.y + linePositions[k].y > toile.transform.position.y - toile.GetComponent<Renderer>().bounds.size.y/2) {
 					Debug.Log(linePositions[k].x);
 					Debug.Log(linePositions[k].y);
 					
