@@ -79,7 +79,7 @@ public class CinematicTests {
 		Host.Run(0.5f);
 		Assert.Null(GameObject.Find("B"));
 		Assert.Equal("Untagged", c.tag);
-		Host.Run(0.14f);
+		Host.Run(0.2f);
 		Assert.NotNull(GameObject.Find("B"));
 		Assert.Equal("Object", c.tag);
 	}

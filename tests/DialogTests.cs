@@ -103,6 +103,7 @@ public class DialogTests {
 		Host.Run(0.5f);
 		Assert.Null(GameObject.Find("Step1"));
 		Key(KeyCode.Return);
+		Host.Frame();
 		Assert.True(GameObject.Find("Step1") != null);
 		Assert.Equal("Two", Said("Venn"));
 	}

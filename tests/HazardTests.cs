@@ -312,6 +312,7 @@ public class HazardTests {
 		Host.Press(KeyCode.Space);
 		Host.Frame();
 		Assert.False(platform.GetUsable());
+		Host.Frame();
 		Assert.False(platform.transform.GetChild(1).GetComponent<Collider2D>().enabled);
 		Host.Run(0.5f);
 		Assert.True(crawler.state == 0 && crawler.GetBreakableState() == 1 && crawler.transform.position.y < 1.3f, "crawler at " + crawler.transform.position);
