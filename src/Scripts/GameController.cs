@@ -42,7 +42,11 @@ public class GameController : MonoBehaviour {
 		if(!end){
 			end = true;
 			GameObject character = Bibliotheque.bibliotheque["character"];
-			character.GetComponent<CharacterControllerScript>().setIsEnded(true);
+			if(character.GetComponent<CharacterSecondScript>() != null){ // le perso peut avoir le second controleur
+				character.GetComponent<CharacterSecondScript>().setIsEnded(true);
+			} else {
+				character.GetComponent<CharacterControllerScript>().setIsEnded(true);
+			}
 			if(charaIsDead){
 				StartCoroutine(TryAgain());
 			} else {

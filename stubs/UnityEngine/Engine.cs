@@ -16,7 +16,9 @@ namespace UnityEngine {
 		internal static void Register(GameObject go) { objects.Add(go); }
 		internal static IEnumerable<GameObject> Scene() { return objects.Where(g => !g.destroyed && !g.isAsset).ToArray(); }
 
+		// Tout ce qui reste est détruit : les singletons d'un essai précédent valent null.
 		internal static void Reset() {
+			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); coroutines.Clear(); pendingDestroy.Clear(); pendingScene = null;
 		}
 
