@@ -16,6 +16,7 @@ namespace UnityEngine {
 		internal static void Register(GameObject go) { objects.Add(go); }
 		internal static IEnumerable<GameObject> Scene() { return objects.Where(g => !g.destroyed && !g.isAsset).ToArray(); }
 
+		// Tout ce qui reste est détruit : les singletons d'un essai précédent valent null.
 		internal static void Reset() {
 			// Les objets d'avant sont détruits : les singletons qui les gardent valent null.
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
