@@ -97,7 +97,7 @@ public static class Level {
 		Add<Rigidbody2D>(h);
 		Add<BoxCollider2D>(h, c => c.size = new Vector2(0.8f, 0.8f));
 		foreach (string part in new[] { "Bouche", "Body1", "Body2" }) Make(part, x, y, h.transform);
-		GameObject check = Make("GroundCheck", x, y - 0.5f, h.transform);
+		GameObject check = Make("GroundCheck", x, y - 0.65f, h.transform);
 		GameObject visual = Make("Visuel", x, y, h.transform);
 		Add<Animator>(visual);
 		Add<SpriteRenderer>(visual, r => r.localBounds = new Bounds(Vector3.zero, new Vector3(0.8f, 0.8f, 0)));

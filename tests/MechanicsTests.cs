@@ -67,7 +67,7 @@ public class MechanicsTests {
 			left = Level.Hoop(-2, -0.1f, 1);
 			right = Level.Hoop(2, -0.1f, 1);
 			far = Level.Hoop(8, -0.1f, 1);
-			foreach (HoopScript h in new[] { left, right, far }) { h.tag = "Hoop"; Trigger(h.gameObject, 0.8f, 0.8f); }
+			foreach (HoopScript h in new[] { left, right, far }) { h.tag = "Hoop"; h.maxSpeed = 0; Trigger(h.gameObject, 0.8f, 0.8f); }
 		});
 		Shockwave wave = Level.Add<Shockwave>(chara.gameObject, s => s.power = 2000);
 		Host.Run(0.2f);
