@@ -17,6 +17,7 @@ namespace UnityEngine {
 		internal static IEnumerable<GameObject> Scene() { return objects.Where(g => !g.destroyed && !g.isAsset).ToArray(); }
 
 		internal static void Reset() {
+			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); coroutines.Clear(); pendingDestroy.Clear(); pendingScene = null;
 		}
 
