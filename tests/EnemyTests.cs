@@ -184,12 +184,11 @@ public class EnemyTests {
 		Assert.InRange(top, 1, 7);
 		while (Math.Abs(b.transform.position.x + 9.5f) > 0.1f) Host.Frame();
 		b.StartCoroutine(b.StopBabidabouwi());
-		b.GetComponent<Rigidbody2D>().velocity = Vector2.zero; // le frottement de Unity, absent ici
 		Host.Run(1.9f);
-		Assert.Equal(-9.5f, b.transform.position.x, 0);
+		Assert.Equal(0, V(b).x, 2); // freiné par le sol, il reste là
 		Assert.False(b.GetComponent<Animator>().GetBool("Depart"));
 		Host.Run(0.2f);
-		Assert.Equal(4, Math.Abs(V(b).x), 2);
+		Assert.InRange(Math.Abs(V(b).x), 3.5f, 4);
 	}
 
 	// Un rampant (tag Rampant) sous Category2 : déclencheur sans gravité, ses visages 0-4.

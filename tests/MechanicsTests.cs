@@ -90,8 +90,8 @@ public class MechanicsTests {
 		Scene.Level(() => {
 			Level.Exit(5, 0.5f);
 			if (who != "vridniX") {
-				mover = Body(who, 2, 0, 0.8f, 1f);
-				Level.Add<Animator>(Level.Make("Visuel", 2, 0, mover.transform)).gameObject.SetActive(true);
+				mover = Body(who, 3.5f, 0, 0.8f, 1f);
+				Level.Add<Animator>(Level.Make("Visuel", 3.5f, 0, mover.transform)).gameObject.SetActive(true);
 				mover.SetActive(true);
 			}
 		});

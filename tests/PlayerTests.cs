@@ -130,7 +130,7 @@ public class PlayerTests {
 		Host.Run(0.4f);
 		Assert.Equal(!space, v.GetIsAttach());
 		Assert.Equal(space, v.transform.position.y < p.y - 0.2f);
-		Assert.True(v.transform.position.x > p.x + 2);
+		Assert.True(v.transform.position.x > p.x + 1.5f);
 	}
 
 	[Fact]
@@ -183,7 +183,7 @@ public class PlayerTests {
 		float y = v.transform.position.y;
 		Host.Run(0.3f);
 		Assert.True(v.getIsCeiled() && y > 1 && Mathf.Abs(v.transform.position.y - y) < 0.1f);
-		Assert.True(v.GetComponent<Rigidbody2D>().gravityScale == 0 && v.GetComponent<Rigidbody2D>().velocity.x < -6);
+		Assert.True(v.GetComponent<Rigidbody2D>().gravityScale == 0 && v.GetComponent<Rigidbody2D>().velocity.x < -5);
 		Host.Press(KeyCode.Space);
 		Host.Run(0.3f);
 		Assert.True(v.transform.position.y < y - 0.2f);

@@ -61,6 +61,7 @@ namespace UnityEngine {
 
 	public static class Physics2D {
 		public static Vector2 gravity = new Vector2(0, -9.81f);
+		const float friction = 0.4f;
 		static HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
 		static HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
@@ -142,8 +143,15 @@ namespace UnityEngine {
 			float m = Math.Min(Math.Min(right, left), Math.Min(up, down));
 			Vector3 move = m == right ? new Vector3(right, 0) : m == left ? new Vector3(-left, 0) : m == up ? new Vector3(0, up) : new Vector3(0, -down);
 			body.transform.position += move;
-			if (move.x > 0 && body.velocity.x < 0 || move.x < 0 && body.velocity.x > 0) body.velocity.x = 0;
-			if (move.y > 0 && body.velocity.y < 0 || move.y < 0 && body.velocity.y > 0) body.velocity.y = 0;
+			// La vitesse perdue contre l'autre freine le glissement le long du contact (frottement 0,4 de Unity).
+			if (move.x > 0 && body.velocity.x < 0 || move.x < 0 && body.velocity.x > 0) {
+				body.velocity.y = Mathf.MoveTowards(body.velocity.y, 0, friction * Math.Abs(body.velocity.x));
+				body.velocity.x = 0;
+			}
+			if (move.y > 0 && body.velocity.y < 0 || move.y < 0 && body.velocity.y > 0) {
+				body.velocity.x = Mathf.MoveTowards(body.velocity.x, 0, friction * Math.Abs(body.velocity.y));
+				body.velocity.y = 0;
+			}
 		}
 
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, ~(1 << 2)); }
