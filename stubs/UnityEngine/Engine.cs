@@ -103,7 +103,6 @@ namespace UnityEngine {
 			if (!co.done) coroutines.Add(co);
 			return co;
 		}
-		internal static void StopCoroutines(MonoBehaviour owner) { foreach (Coroutine c in coroutines) if (c.owner == (object)owner) c.done = true; }
 		static void Step(Coroutine co) {
 			while (co.stack.Count > 0) {
 				IEnumerator top = co.stack.Peek();

@@ -17,7 +17,6 @@ namespace UnityEngine {
 		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
-		public static bool GetKey(KeyCode k) { return held.Contains(k); }
 	}
 
 	public class Animator : Behaviour {
@@ -25,10 +24,8 @@ namespace UnityEngine {
 		public void SetBool(string n, bool v) { parameters[n] = v; }
 		public void SetInteger(string n, int v) { parameters[n] = v; }
 		public void SetFloat(string n, float v) { parameters[n] = v; }
-		public void SetTrigger(string n) { parameters[n] = true; }
 		public bool GetBool(string n) { return parameters.TryGetValue(n, out object v) && v is bool b && b; }
 		public int GetInteger(string n) { return parameters.TryGetValue(n, out object v) && v is int i ? i : 0; }
-		public float GetFloat(string n) { return parameters.TryGetValue(n, out object v) && v is float f ? f : 0; }
 	}
 
 	public class Sprite : Object { }
@@ -37,7 +34,6 @@ namespace UnityEngine {
 		public bool enabled = true;
 		public bool isVisible = true;
 		public Material material;
-		public int sortingOrder;
 		public Bounds localBounds;
 		public Bounds bounds {
 			get {
@@ -127,14 +123,11 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		static Dictionary<string, object> store = new Dictionary<string, object>();
 		public static void DeleteKey(string key) { store.Remove(key); }
-		public static void SetInt(string key, int v) { store[key] = v; }
-		public static int GetInt(string key, int d = 0) { return store.TryGetValue(key, out object v) ? (int)v : d; }
 	}
 
 	public static class Debug {
 		public static bool printing = false;
 		public static void Log(object message) { if (printing) Console.WriteLine(message); }
-		public static void LogError(object message) { Console.Error.WriteLine(message); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 		public static void DrawRay(Vector3 a, Vector3 d) { }

@@ -24,12 +24,10 @@ namespace UnityEngine {
 		public static implicit operator bool(Object o) { return Alive(o); }
 		public override bool Equals(object o) { return o is Object ob ? this == ob : (o == null && !Alive(this)); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-		public int GetInstanceID() { return GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (Alive(obj)) Engine.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (Alive(obj)) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.dontDestroy = true;
@@ -68,7 +66,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value) {
 			if (active == value) return;
@@ -124,7 +121,6 @@ namespace UnityEngine {
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type t) { return gameObject.components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c)); }
@@ -162,13 +158,11 @@ namespace UnityEngine {
 				if (awoken && gameObject.activeInHierarchy) Engine.Call(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour {
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 

@@ -33,7 +33,6 @@ namespace UnityEngine {
 			set { Quaternion q = value.Normal(); _localRotation = _parent == null ? q : (Quaternion.Inverse(_parent.rotation) * q).Normal(); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -43,10 +42,8 @@ namespace UnityEngine {
 			Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays) {
 			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
 			bool wasActive = gameObject.activeInHierarchy;
@@ -65,7 +62,6 @@ namespace UnityEngine {
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
 		public Transform Find(string n) { return children.Find(c => c.name == n); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public void Translate(Vector3 v) { Translate(v, Space.Self); }
@@ -89,12 +85,10 @@ namespace UnityEngine {
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void LookAt(Vector3 target) { }
 	}
 
 	public class RectTransform : Transform {
 		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
 	}
 }
