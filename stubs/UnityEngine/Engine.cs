@@ -178,16 +178,15 @@ namespace UnityEngine {
 		}
 
 		// Instantiate : copie tout l'arbre, champ par champ, les références internes pointant sur les copies.
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent) {
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation) {
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>();
 			GameObject copy = CopyTree(src, map);
 			foreach (var pair in map.ToArray())
 				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
 			copy.name = src.name + "(Clone)";
-			if (parent != null) copy.transform.SetParent(parent, false);
-			copy.transform.position = position ?? (parent != null ? parent.TransformPoint(src.transform.localPosition) : src.transform.position);
-			copy.transform.rotation = rotation ?? src.transform.rotation;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			if (copy.activeInHierarchy) Activate(copy);
 			return original is GameObject ? copy : (Object)map[original];
 		}

@@ -10,8 +10,8 @@ namespace UnityEngine {
 		// Une image, puis autant qu'il en faut pour le temps donné (temps réel de l'hôte, 0,02 s l'image).
 		public static void Frame() {
 			Input.down.Clear(); Input.up.Clear();
-			foreach (KeyCode k in pressed) { Input.down.Add(k); Input.held.Add(k); }
-			foreach (KeyCode k in released) { Input.up.Add(k); Input.held.Remove(k); }
+			foreach (KeyCode k in pressed) Input.down.Add(k);
+			foreach (KeyCode k in released) Input.up.Add(k);
 			pressed.Clear(); released.Clear();
 			Engine.Frame();
 		}
@@ -33,7 +33,7 @@ namespace UnityEngine {
 		// Vide tout entre deux essais.
 		public static void Clear() {
 			Engine.Reset(); Physics2D.Reset(); Resources.assets.Clear(); scenes.Clear();
-			Input.held.Clear(); Input.down.Clear(); Input.up.Clear(); pressed.Clear(); released.Clear();
+			Input.down.Clear(); Input.up.Clear(); pressed.Clear(); released.Clear();
 			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0; Time.timeScale = 1; Time.frameCount = 0;
 			SceneManagement.SceneManager.active = "";
 			Application.dataPath = null;

@@ -14,7 +14,7 @@ namespace UnityEngine {
 	public enum KeyCode { None, Return, KeypadEnter, Space, Escape, LeftArrow, RightArrow, UpArrow, DownArrow, H, O }
 
 	public static class Input {
-		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
 	}
@@ -47,7 +47,6 @@ namespace UnityEngine {
 	}
 	public class SpriteRenderer : Renderer {
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 	public class LineRenderer : Renderer {
 		public bool useWorldSpace = true;
@@ -90,11 +89,10 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1f, time;
-		public bool loop, playOnAwake;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; time = 0; }
-		public void Pause() { isPlaying = false; }
 	}
 	public class AudioListener : Behaviour { }
 
@@ -114,10 +112,6 @@ namespace UnityEngine {
 		public static string dataPath { get { return _dataPath ?? AppContext.BaseDirectory.TrimEnd('/', '\\'); } set { _dataPath = value; } }
 		public static int targetFrameRate = -1;
 		public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-		public static void Quit() {
-			foreach (GameObject g in Engine.Scene())
-				foreach (Component c in g.components.ToArray()) Engine.Call(c, "OnApplicationQuit");
-		}
 	}
 
 	public static class PlayerPrefs {
@@ -126,12 +120,9 @@ namespace UnityEngine {
 	}
 
 	public static class Debug {
-		public static bool printing = false;
-		public static void Log(object message) { if (printing) Console.WriteLine(message); }
+		public static void Log(object message) { }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 	}
 
 	public static class GUI {

@@ -32,33 +32,25 @@ namespace UnityEngine {
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.dontDestroy = true;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object {
 			return Engine.Scene().SelectMany(g => g.activeInHierarchy ? g.components.OfType<T>() : Enumerable.Empty<T>()).ToArray();
 		}
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Engine.Clone(original, null, null, parent); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, position, rotation, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, null, null, parent); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, position, rotation); }
 	}
 
 	public sealed class GameObject : Object {
 		[NoCopy] internal List<Component> components = new List<Component>();
-		[NoCopy] internal bool dontDestroy, isAsset, activated;
+		[NoCopy] internal bool dontDestroy, isAsset;
 		[NoCopy] internal bool active = true;
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] types) {
+		public GameObject(string name) {
 			this.name = name;
-			components.Add(types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
+			components.Add(new Transform());
 			components[0].gameObject = this;
 			Engine.Register(this);
-			foreach (Type t in types) if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
 		}
 		internal GameObject(bool bare) { }
 
@@ -92,23 +84,11 @@ namespace UnityEngine {
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public T GetComponent<T>() { return transform.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return transform.GetComponent(t); }
 		public T[] GetComponents<T>() { return transform.GetComponents<T>(); }
 		public Component[] GetComponents(Type t) { return transform.GetComponents<Component>().Where(t.IsInstanceOfType).ToArray(); }
-		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
 		public static GameObject Find(string name) {
-			if (name.Contains('/')) {
-				string[] parts = name.Trim('/').Split('/');
-				GameObject g = Find(parts[0]);
-				for (int i = 1; g != null && i < parts.Length; i++) {
-					Transform t = g.transform.Find(parts[i]);
-					g = t == null ? null : t.gameObject;
-				}
-				return g;
-			}
 			return Engine.Scene().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
@@ -163,11 +143,9 @@ namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object {
-		public static T CreateInstance<T>() where T : ScriptableObject { return Activator.CreateInstance<T>(); }
 	}
 
 	public class YieldInstruction { }

@@ -13,7 +13,6 @@ namespace UnityEngine {
 		public float angularVelocity;
 		public float gravityScale = 1f;
 		public float mass = 1f;
-		public bool isKinematic;
 		public CollisionDetectionMode2D collisionDetectionMode;
 		public RigidbodyInterpolation2D interpolation;
 		[NoCopy] internal Vector2 force;
@@ -52,10 +51,7 @@ namespace UnityEngine {
 
 	public struct RaycastHit2D {
 		public Collider2D collider;
-		public Vector2 point, normal;
 		public float distance;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 		public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
 	}
 
@@ -95,14 +91,11 @@ namespace UnityEngine {
 			Collider2D[] all = Colliders();
 			foreach (Rigidbody2D body in Engine.Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToArray()) {
 				if (body.destroyed) continue;
-				if (!body.isKinematic) {
-					body.velocity += (gravity * body.gravityScale + body.force / body.mass) * dt;
-					body.angularVelocity += body.torque / body.mass * dt;
-				}
+				body.velocity += (gravity * body.gravityScale + body.force / body.mass) * dt;
+				body.angularVelocity += body.torque / body.mass * dt;
 				body.force = Vector2.zero; body.torque = 0;
 				body.transform.position += (Vector3)(body.velocity * dt);
 				if (body.angularVelocity != 0) body.transform.Rotate(0, 0, body.angularVelocity * dt);
-				if (body.isKinematic) continue;
 				foreach (Collider2D mine in all.Where(c => !c.isTrigger && c.attachedRigidbody == body))
 					foreach (Collider2D other in all) {
 						if (other.isTrigger || other.attachedRigidbody == body || !mine.Live || !other.Live || Ignored(mine, other)) continue;
@@ -155,7 +148,6 @@ namespace UnityEngine {
 		}
 
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, ~(1 << 2)); }
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, ~(1 << 2)); }
 		// Le plus proche touché ; de l'intérieur d'une boîte, à distance 0.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) {
 			Vector2 d = direction.normalized;
@@ -164,26 +156,23 @@ namespace UnityEngine {
 				if (!InMask(c, layerMask)) continue;
 				Bounds b = c.bounds;
 				float tmin = 0, tmax = distance;
-				Vector3 n = Vector3.zero, nearN = Vector3.zero;
 				bool hit = true;
 				for (int axis = 0; axis < 2 && hit; axis++) {
 					float o = axis == 0 ? origin.x : origin.y, dir = axis == 0 ? d.x : d.y;
 					float lo = b.min[axis], hi = b.max[axis];
 					if (Math.Abs(dir) < 1e-8f) { if (o < lo || o > hi) hit = false; continue; }
 					float t1 = (lo - o) / dir, t2 = (hi - o) / dir;
-					n = Vector3.zero; n[axis] = dir > 0 ? -1 : 1;
 					if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
-					if (t1 > tmin) { tmin = t1; nearN = n; }
+					tmin = Math.Max(tmin, t1);
 					tmax = Math.Min(tmax, t2);
 					if (tmin > tmax) hit = false;
 				}
 				if (hit && tmin < best.distance)
-					best = new RaycastHit2D { collider = c, distance = tmin, point = origin + d * tmin, normal = nearN };
+					best = new RaycastHit2D { collider = c, distance = tmin };
 			}
 			return best.collider == null ? new RaycastHit2D() : best;
 		}
 
-		public static Collider2D OverlapCircle(Vector2 point, float radius) { return OverlapCircle(point, radius, ~(1 << 2)); }
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) { return OverlapCircleAll(point, radius, layerMask).FirstOrDefault(); }
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) { return OverlapCircleAll(point, radius, ~(1 << 2)); }
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) {

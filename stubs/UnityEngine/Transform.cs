@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable {
 		[NoCopy] internal Transform _parent;
 		[NoCopy] internal List<Transform> children = new List<Transform>();
@@ -33,9 +31,6 @@ namespace UnityEngine {
 			set { Quaternion q = value.Normal(); _localRotation = _parent == null ? q : (Quaternion.Inverse(_parent.rotation) * q).Normal(); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return rotation * Vector3.Scale(lossyScale, p) + position; }
 		public Vector3 InverseTransformPoint(Vector3 p) {
@@ -64,22 +59,9 @@ namespace UnityEngine {
 		public Transform Find(string n) { return children.Find(c => c.name == n); }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-		public void Translate(Vector3 v) { Translate(v, Space.Self); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(Vector3 euler, Space space) {
-			Quaternion q = Quaternion.Euler(euler);
-			if (space == Space.Self) localRotation = _localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space space) {
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (space == Space.Self) localRotation = _localRotation * q;
-			else rotation = q * rotation;
-		}
+		public void Translate(Vector3 v) { position += rotation * v; }
+		public void Rotate(Vector3 euler) { localRotation = _localRotation * Quaternion.Euler(euler); }
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);

@@ -13,9 +13,7 @@ namespace UnityEngine.UI {
 	public class Text : Graphic {
 		public string text = "";
 	}
-	public class Image : Graphic {
-		public Sprite sprite;
-	}
+	public class Image : Graphic { }
 }
 
 namespace UnityEngine.EventSystems {
