@@ -172,6 +172,17 @@ public class PlayerTests {
 		Level.Exit(-14, 0.5f);
 		Level.Data();
 		Host.Frame();
+		// Sur place, un second saut depuis le sol monte aussi haut que le premier.
+		float[] tops = new float[2];
+		for (int j = 0; j < 2; j++) {
+			Host.Press(KeyCode.Space);
+			for (int i = 0; i < 150; i++) {
+				if (i == 10) Host.Release(KeyCode.Space);
+				Host.Frame();
+				tops[j] = Mathf.Max(tops[j], v.transform.position.y);
+			}
+		}
+		Assert.True(tops[0] > 5 && tops[1] > tops[0] - 0.1f);
 		Host.Press(KeyCode.Return);
 		Host.Run(0.4f);
 		Assert.True(v.getSpeedDirection() == 1 && v.transform.position.x > 1.5f);

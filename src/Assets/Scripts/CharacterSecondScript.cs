@@ -11,6 +11,7 @@ public class CharacterSecondScript : MonoBehaviour {
 	public static bool depart = false;
 	public int speedDirection;
 	public float jumpForce = 550f; 	
+	float sceneJumpForce; // la force de saut de la scene, rendue au sol
 	float bonusJump = 60;
 	public float wallJumpForce;
 	bool controlOK;
@@ -77,6 +78,7 @@ public class CharacterSecondScript : MonoBehaviour {
 		anim = GetComponent<Animator> ();
 		
 		controlOK = true;
+		sceneJumpForce = jumpForce;
 		
 		depart = false;
 		isEnded = false;
@@ -214,6 +216,7 @@ public class CharacterSecondScript : MonoBehaviour {
 			if(grounded)
 			{
 				anim.SetBool("Ceiling", false);
+				jumpForce = sceneJumpForce;
 				if(!walled)
 					catapulted = false;
 				isAttach = false;
