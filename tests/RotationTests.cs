@@ -7,10 +7,11 @@ using Xunit;
 public class RotationTests {
 	static Sprite[] blocs, decors;
 
-	// Un niveau du monde 1 qui tourne : TabLights, puis sous "Level" un bloc, un décor, un traversable, une catapulte
-	// et les boules (celle de l'état 0 en (0,0), celle de l'état suivant plus loin) ; un Hoop hors du Level.
-	static void Turning(int sens, int next, int catapult) {
-		GameObject.Find("GameController").GetComponent<GameController>().numMonde = 1;
+	// Un niveau du monde donné qui tourne : TabLights, puis sous "Level" un bloc, un décor, un traversable, une catapulte,
+	// une plateforme glissante sous "Movings" et les boules (celle de l'état 0 en (0,0), celle de l'état suivant plus loin) ;
+	// un Hoop hors du Level.
+	static void Turning(int sens, int next, int catapult, int monde) {
+		GameObject.Find("GameController").GetComponent<GameController>().numMonde = monde;
 		Level.Add<CameraShake>(Camera.main.gameObject);
 		blocs = Enumerable.Range(0, 4).Select(i => new Sprite()).ToArray();
 		decors = Enumerable.Range(0, 4).Select(i => new Sprite()).ToArray();
@@ -28,6 +29,9 @@ public class RotationTests {
 		Level.Add<TraversableScript>(lane);
 		GameObject cata = Level.Make("catapult", 15, 0, level, "Bumper");
 		Level.Add<CatapulteScript>(cata, c => { c.state = catapult; c.baseCatapulte = Level.Make("Base", 15, -0.5f, cata.transform).transform; });
+		Transform slide = Level.Make("Slide", 0, 0, Level.Make("Movings", 0, 0, level).transform).transform;
+		Transform[] points = { Level.Make("PointA", 4, 4, slide).transform, Level.Make("PointB", 8, 4, slide).transform };
+		Level.Add<MovingPlatform>(Level.Make("Platform", 4, 4, slide), m => { m.points = points; m.speed = 1; });
 		Transform rots = Level.Make("Rotations", 0, 0, level).transform;
 		foreach (var (x, state) in new[] { (0f, 0), (10f, next) }) {
 			GameObject ball = Level.Make("Ball" + state, x, 0, rots);
@@ -44,8 +48,8 @@ public class RotationTests {
 	}
 
 	// vridniX court vers la boule en (0,0) ; rend le RotationController une fois la rotation lancée.
-	static RotationController PickUp(int sens, int next, int catapult) {
-		Scene.Level(() => Turning(sens, next, catapult), -1.5f);
+	static RotationController PickUp(int sens, int next, int catapult, int monde = 1) {
+		Scene.Level(() => Turning(sens, next, catapult, monde), -1.5f);
 		RotationController rc = GameObject.Find("RotationController").GetComponent<RotationController>();
 		Host.Press(KeyCode.RightArrow);
 		for (int i = 0; i < 50 && !rc.GetRotate(); i++) Host.Frame();
@@ -79,12 +83,19 @@ public class RotationTests {
 
 	// Ouest : état 0 -> 3, le level à +90° ; demi-tour (sens 2) : état 0 -> 2, le level à 180°.
 	// Les blocs suivent l'orientation, la catapulte passe de 4 à 1 quel que soit le sens.
+	// Au monde 6, la plateforme glissante vise ensuite son point tourné (PointB, en (-8,-4) après le demi-tour).
 	[Theory]
-	[InlineData(-1, 3, 90f)]
-	[InlineData(2, 2, 180f)]
-	public void WestAndHalfTurnsAndTheCatapultCycle(int sens, int state, float angle) {
-		RotationController rc = PickUp(sens, state, 4);
+	[InlineData(-1, 3, 90f, 1)]
+	[InlineData(2, 2, 180f, 6)]
+	public void WestAndHalfTurnsAndTheCatapultCycle(int sens, int state, float angle, int monde) {
+		RotationController rc = PickUp(sens, state, 4, monde);
 		Host.Run(0.8f);
+		if (monde == 6) {
+			Transform platform = GameObject.Find("Platform").transform, b = GameObject.Find("PointB").transform;
+			float d = Vector2.Distance(platform.position, b.position);
+			Host.Frame();
+			Assert.Equal(d - 0.02f, Vector2.Distance(platform.position, b.position), 3);
+		}
 		Assert.Equal(state, rc.GetRotationState());
 		Assert.Equal(angle, GameObject.Find("Level").transform.eulerAngles.z, 2);
 		Assert.Same(blocs[state], GameObject.Find("Bloc").GetComponent<SpriteRenderer>().sprite);

@@ -111,6 +111,8 @@ public class RotationController : MonoBehaviour {
 			spawners = Bibliotheque.bibliotheque["spawners"];
 				break;
 		case 6:
+			if(Bibliotheque.bibliotheque["movings"]!=null)
+			{movings = Bibliotheque.bibliotheque["movings"];}
 				break;
 				
 		}	
