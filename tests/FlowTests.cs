@@ -88,19 +88,26 @@ public class FlowTests {
 
 	[Fact]
 	public void EscapePausesWhereAllowedAndPlayTimeAddsUp() {
-		Scene.Level();
+		CharacterControllerScript v = Scene.Level();
 		GameController gc = GameObject.Find("GameController").GetComponent<GameController>();
+		Host.Press(KeyCode.RightArrow);
 		Host.Run(1f);
 		float played = DataControl.control.totaTime;
 		Assert.InRange(played, 0.99f, 1.03f);
 		Host.Press(KeyCode.Escape);
-		Host.Run(1f);
+		Host.Run(0.5f);
+		Host.Press(KeyCode.LeftArrow);
+		Host.Run(0.2f);
+		Host.Press(KeyCode.Space);
+		Host.Run(0.3f);
 		Assert.True(gc.getEchap());
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(played, DataControl.control.totaTime, 3);
 		Host.Press(KeyCode.Escape);
 		Host.Run(0.5f);
 		Assert.False(gc.getEchap());
+		// Les touches de la pause n'ont rien fait : vridniX court toujours à droite, au sol.
+		Assert.True(v.getSpeedDirection() == 1 && v.GetComponent<Rigidbody2D>().velocity.x > 5 && v.transform.position.y < 0.1f);
 		Assert.InRange(DataControl.control.totaTime - played, 0.45f, 0.5f);
 		gc.echapOK = false;
 		Host.Press(KeyCode.Escape);

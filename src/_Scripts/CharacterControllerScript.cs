@@ -458,7 +458,7 @@ public class CharacterControllerScript : MonoBehaviour {
 		if(IsDialog){
 			animBouche.SetInteger("EtatSaut", (int)GetComponent<Rigidbody2D>().velocity.y);
 		}
-		if(!isEnded && !GameController.rotationNow){
+		if(!isEnded && !GameController.rotationNow && !GameController.echap){
 			anim.SetBool("Backdash", backdash);
 			anim.SetBool("Flat", flat);
 			
