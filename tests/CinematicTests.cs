@@ -164,8 +164,8 @@ public class CinematicTests {
 				m.listJumpCharacter.Add(Act(new JumpCharacter.JumpCharacterData { _jumpForce = 550 }, 1, true, 1, v));
 				m.listJumpCharacter.Add(Act(new JumpCharacter.JumpCharacterData { _jumpForce = 300 }, 1, false, 0, venn));
 				m.listMovePhysics.Add(Act(new MovePhysical.MovePhysicalData { _target = new Vector2(6, 4), _forceX = 50, _rotation = 10 }, 1, false, 0, caisse));
-				m.listMoveCharacter.Add(Act(new MoveCharacter.MoveCharacterData { _speed = 3, _sens = 1 }, 2, true, 0.5f, v));
-				m.listMoveCharacter.Add(Act(new MoveCharacter.MoveCharacterData { _speed = 1, _sens = -1 }, 2, false, 0, hoop));
+				m.listMoveCharacter.Add(Act(new MoveCharacter.MoveCharacterData { _speed = 3, _sens = 1 }, 2, false, 0, v));
+				m.listMoveCharacter.Add(Act(new MoveCharacter.MoveCharacterData { _speed = 1, _sens = -1 }, 2, true, 0.5f, hoop)); // le Hoop mène au groupe 3
 				m.listMoveCharacter.Add(Act(new MoveCharacter.MoveCharacterData { _speed = 2, _sens = -1 }, 2, false, 0, venn));
 				m.listMoveVenn.Add(Act(new MoveVennTel.MoveVennData { _comeIn = true }, 3, true));
 				m.listMoveVenn.Add(Act(new MoveVennTel.MoveVennData { _comeIn = false }, 4, true));

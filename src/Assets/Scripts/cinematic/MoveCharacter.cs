@@ -41,6 +41,8 @@ public class MoveCharacter : MonoBehaviour {
 				(sens == 1 && cible.transform.localScale.x == -1)){
 					cible.GetComponent<HoopScript>().Flip(true);
 			}
+			if(suite) 
+				StartCoroutine(GameObject.Find("Manager_"+numCutscene).GetComponent<CinematicManager>().WaitPause (pause, "moveCharac"));
 		}
 
 		if(cible.name == "Venn" || cible.name == "Mayonez" || cible.name == "Herayin" || cible.name == "Alpha"){
