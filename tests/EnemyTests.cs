@@ -297,20 +297,21 @@ public class EnemyTests {
 		Assert.True(FailureSound());
 	}
 
-	// Trois caisses rapides : 3 vies, 2 puis 1, puis la séquence de mort (ralenti, Death, starter, détruit).
+	// Trois caisses rapides (d'en haut, vers la gauche, d'en haut) : 3 vies, 2 puis 1, puis la séquence de mort
+	// (ralenti, Death, starter, détruit).
 	[Fact]
 	public void ToutouLosesALifePerFastCrateAndDiesAfterTheThird() {
 		FollowerScript t = null;
 		Scene.Level(() => t = Toutou(-8, 2.5f), 20);
 		Animator a = t.GetComponent<Animator>();
 		GameObject starter = t.starter;
-		foreach (int lives in new[] { 2, 1 }) {
-			Crate(t);
+		foreach ((int lives, Vector2 v) in new[] { (2, new Vector2(0, -6)), (1, new Vector2(-6, 0)) }) {
+			Crate(t, v);
 			Host.Run(0.1f);
 			Assert.Equal(lives, a.GetInteger("LifePoints"));
 			Host.Run(1.1f);
 		}
-		Crate(t);
+		Crate(t, new Vector2(0, -6));
 		Host.Run(0.1f);
 		Assert.Equal(0.2f, Time.timeScale);
 		Assert.True(t.starter2.activeSelf);
@@ -322,9 +323,10 @@ public class EnemyTests {
 		Assert.True(t == null);
 	}
 
-	static void Crate(Component t) {
-		GameObject c = Level.Make("caisse", t.transform.position.x, t.transform.position.y + 1, null, "Caisse");
-		Level.Add<Rigidbody2D>(c, r => r.velocity = new Vector2(0, -6));
+	// Une caisse lancée à la vitesse v, à une unité du Toutou.
+	static void Crate(Component t, Vector2 v) {
+		GameObject c = Level.Make("caisse", t.transform.position.x - v.x / 6, t.transform.position.y - v.y / 6, null, "Caisse");
+		Level.Add<Rigidbody2D>(c, r => r.velocity = v);
 		Level.Add<BoxCollider2D>(c, b => { b.size = new Vector2(0.5f, 0.5f); b.isTrigger = true; });
 		c.SetActive(true);
 		UnityEngine.Object.Destroy(c, 0.5f);

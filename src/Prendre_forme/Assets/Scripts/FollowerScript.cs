@@ -407,7 +407,7 @@ public class FollowerScript : MonoBehaviour
 
 		if (other.tag == "Caisse") {
 
-			if (other.GetComponent<Rigidbody2D> ().velocity.x > 3.5 || other.GetComponent<Rigidbody2D> ().velocity.x < -3.5 && other.GetComponent<Rigidbody2D> ().velocity.y > 3.5 || other.GetComponent<Rigidbody2D> ().velocity.y < -3.5) {
+			if (other.GetComponent<Rigidbody2D> ().velocity.x > 3.5 || other.GetComponent<Rigidbody2D> ().velocity.x < -3.5 || other.GetComponent<Rigidbody2D> ().velocity.y > 3.5 || other.GetComponent<Rigidbody2D> ().velocity.y < -3.5) {
 
 				if (!hurted) {
 					if (lifePoints > 1) {
@@ -428,7 +428,7 @@ public class FollowerScript : MonoBehaviour
 	{
 		if (other.tag == "Caisse") {
 
-			if (other.GetComponent<Rigidbody2D> ().velocity.x > 0.75f || other.GetComponent<Rigidbody2D> ().velocity.x < -0.75f && other.GetComponent<Rigidbody2D> ().velocity.y > 0.75f || other.GetComponent<Rigidbody2D> ().velocity.y < -0.75f) {
+			if (other.GetComponent<Rigidbody2D> ().velocity.x > 0.75f || other.GetComponent<Rigidbody2D> ().velocity.x < -0.75f || other.GetComponent<Rigidbody2D> ().velocity.y > 0.75f || other.GetComponent<Rigidbody2D> ().velocity.y < -0.75f) {
 
 				stillColliding = true;
 
