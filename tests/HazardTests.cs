@@ -320,6 +320,25 @@ public class HazardTests {
 		Assert.True(chara.transform.position.y < 0.5f, "vridniX at " + chara.transform.position); // tombé au travers
 	}
 
+	// Un rampant détruit sur la plateforme en sort (OnTriggerExit2D) : le saut la casse quand même et éjecte l'autre.
+	[Fact]
+	public void BreakableBreaksAfterACrawlerOnItWasDestroyed() {
+		Breakable platform = null; Enemy2Script gone = null, crawler = null;
+		Scene.Level(() => {
+			platform = BreakablePlatform(2, 1.5f);
+			gone = Crawler(2.5f, 1.8f, 0);
+			crawler = Crawler(3, 1.8f, 0);
+			GameObject.Find("vridniX").transform.position = new Vector3(1.5f, 2.2f, 0);
+		});
+		Host.Run(0.3f);
+		Object.Destroy(gone.gameObject);
+		Host.Frame();
+		Host.Press(KeyCode.Space);
+		Host.Run(0.1f);
+		Assert.False(platform.GetUsable() || platform.transform.GetChild(1).GetComponent<Collider2D>().enabled);
+		Assert.Equal(1, crawler.GetBreakableState());
+	}
+
 	// Reconstruite après 2 s : tuiles rétablies, sol solide 0,5 s plus tard.
 	[Fact]
 	public void BreakableRebuildsAfterTwoSeconds() {

@@ -78,6 +78,7 @@ namespace UnityEngine {
 			if (o.destroyed) return;
 			if (o is GameObject go) {
 				foreach (GameObject g in Tree(go).Reverse().ToArray()) {
+					foreach (Collider2D col in g.components.OfType<Collider2D>().ToArray()) Physics2D.Leave(col);
 					foreach (Component c in g.components.ToArray()) if (c is Behaviour b && b.awoken) Call(c, "OnDestroy");
 					foreach (Component c in g.components) c.destroyed = true;
 					g.destroyed = true;
@@ -85,6 +86,7 @@ namespace UnityEngine {
 				}
 				if (go.transform._parent != null) go.transform._parent.children.Remove(go.transform);
 			} else if (o is Component c) {
+				if (c is Collider2D col) Physics2D.Leave(col);
 				if (c is Behaviour b && b.awoken) Call(c, "OnDestroy");
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);

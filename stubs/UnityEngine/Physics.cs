@@ -113,12 +113,21 @@ namespace UnityEngine {
 				}
 			foreach (var p in touching.ToArray())
 				if (!now.Contains(p)) {
+					if (!p.Item1.Live || !p.Item2.Live) { Leave(p.Item1.Live ? p.Item2 : p.Item1); continue; }
 					touching.Remove(p);
-					if (p.Item1.Live && p.Item2.Live) Both(p, "OnTriggerExit2D");
+					Both(p, "OnTriggerExit2D");
 				}
 			foreach (var p in now) {
 				if (!p.Item1.Live || !p.Item2.Live) continue;
 				Both(p, touching.Add(p) ? "OnTriggerEnter2D" : "OnTriggerStay2D");
+			}
+		}
+		// Un collider désactivé ou détruit au contact : le côté resté l'apprend, comme dans Unity (callbacksOnDisable).
+		internal static void Leave(Collider2D gone) {
+			foreach (var p in touching.Where(p => p.Item1 == gone || p.Item2 == gone).ToArray()) {
+				touching.Remove(p);
+				Collider2D other = p.Item1 == gone ? p.Item2 : p.Item1;
+				if (other.Live) Tell(other, gone, "OnTriggerExit2D");
 			}
 		}
 		static void Both((Collider2D, Collider2D) p, string message) {
