@@ -354,5 +354,9 @@ public class EnemyTests {
 			if (g.transform.position.x > 0.1f) Assert.Contains(path, p => (p - g.transform.position).magnitude < 0.3f);
 		}
 		Assert.InRange(top, 3, 7);
+		// Une cinématique arrête vridniX : le fantôme le rejoint et l'attend là.
+		v.MoveCharacter(1, 0, true);
+		Host.Run(5);
+		Assert.True((g.transform.position - v.transform.position).magnitude < 0.1f);
 	}
 }

@@ -64,7 +64,7 @@ public class GhostScript : MonoBehaviour
 
 				transform.position = Vector3.MoveTowards (transform.position, posMoment, fracJourney);
 
-			} else {
+			} else if (j < playerPositions.Count - 1) {
 				
 				j += 1;
 			}
