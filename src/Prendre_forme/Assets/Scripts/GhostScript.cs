@@ -67,6 +67,7 @@ public class GhostScript : MonoBehaviour
 			} else if (j < playerPositions.Count - 1) {
 				
 				j += 1;
+				startTime = Time.time;
 			}
 		}
 	}
