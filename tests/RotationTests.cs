@@ -8,8 +8,8 @@ public class RotationTests {
 	static Sprite[] blocs, decors;
 
 	// Un niveau du monde donné qui tourne : TabLights, puis sous "Level" un bloc, un décor, un traversable, une catapulte,
-	// une plateforme glissante sous "Movings" et les boules (celle de l'état 0 en (0,0), celle de l'état suivant plus loin) ;
-	// un Hoop hors du Level.
+	// une plateforme glissante sous "Movings" (pas au monde 2) et les boules (celle de l'état 0 en (0,0), celle de l'état
+	// suivant plus loin) ; un Hoop hors du Level, les groupes vides des mondes 2, 4 et 5, ni missiles ni projectiles.
 	static void Turning(int sens, int next, int catapult, int monde) {
 		GameObject.Find("GameController").GetComponent<GameController>().numMonde = monde;
 		Level.Add<CameraShake>(Camera.main.gameObject);
@@ -29,9 +29,12 @@ public class RotationTests {
 		Level.Add<TraversableScript>(lane);
 		GameObject cata = Level.Make("catapult", 15, 0, level, "Bumper");
 		Level.Add<CatapulteScript>(cata, c => { c.state = catapult; c.baseCatapulte = Level.Make("Base", 15, -0.5f, cata.transform).transform; });
-		Transform slide = Level.Make("Slide", 0, 0, Level.Make("Movings", 0, 0, level).transform).transform;
-		Transform[] points = { Level.Make("PointA", 4, 4, slide).transform, Level.Make("PointB", 8, 4, slide).transform };
-		Level.Add<MovingPlatform>(Level.Make("Platform", 4, 4, slide), m => { m.points = points; m.speed = 1; });
+		if (monde != 2) {
+			Transform slide = Level.Make("Slide", 0, 0, Level.Make("Movings", 0, 0, level).transform).transform;
+			Transform[] points = { Level.Make("PointA", 4, 4, slide).transform, Level.Make("PointB", 8, 4, slide).transform };
+			Level.Add<MovingPlatform>(Level.Make("Platform", 4, 4, slide), m => { m.points = points; m.speed = 1; });
+		}
+		foreach (string group in new[] { "Megamolons", "Babidabouwis", "Spawners" }) Level.Make(group).SetActive(true);
 		Transform rots = Level.Make("Rotations", 0, 0, level).transform;
 		foreach (var (x, state) in new[] { (0f, 0), (10f, next) }) {
 			GameObject ball = Level.Make("Ball" + state, x, 0, rots);
@@ -81,12 +84,15 @@ public class RotationTests {
 		Assert.True(GameObject.Find("Ball1").GetComponent<Renderer>().enabled);
 	}
 
-	// Ouest : état 0 -> 3, le level à +90° ; demi-tour (sens 2) : état 0 -> 2, le level à 180°.
+	// Ouest : état 0 -> 3, le level à +90° ; demi-tour (sens 2) : état 0 -> 2, le level à 180° ; est : état 0 -> 1.
 	// Les blocs suivent l'orientation, la catapulte passe de 4 à 1 quel que soit le sens.
-	// Au monde 6, la plateforme glissante vise ensuite son point tourné (PointB, en (-8,-4) après le demi-tour).
+	// Au monde 6, la plateforme glissante vise ensuite son point tourné (PointB, en (-8,-4) après le demi-tour) ;
+	// au monde 2 sans plateformes, aux mondes 4 et 5 sans missiles ni projectiles, le tour s'achève aussi.
 	[Theory]
-	[InlineData(-1, 3, 90f, 1)]
+	[InlineData(-1, 3, 90f, 2)]
 	[InlineData(2, 2, 180f, 6)]
+	[InlineData(1, 1, 270f, 4)]
+	[InlineData(1, 1, 270f, 5)]
 	public void WestAndHalfTurnsAndTheCatapultCycle(int sens, int state, float angle, int monde) {
 		RotationController rc = PickUp(sens, state, 4, monde);
 		Host.Run(0.8f);

@@ -252,7 +252,7 @@ public class RotationController : MonoBehaviour {
 			}
 		}
 
-		if(gameControllerScript.numMonde == 4 && missiles.transform.childCount != 0) //Déclenchement de la rotation velocity missile (spécifique)
+		if(gameControllerScript.numMonde == 4 && missiles != null && missiles.transform.childCount != 0) //Déclenchement de la rotation velocity missile (spécifique)
 		{
 			foreach (Transform child in missiles.transform)
 			{	
@@ -267,7 +267,7 @@ public class RotationController : MonoBehaviour {
 			}
 		}
 
-		if(gameControllerScript.numMonde == 5 && missiles.transform.childCount != 0)//Déclenchement de la rotation missile (spécifique)
+		if(gameControllerScript.numMonde == 5 && missiles != null && missiles.transform.childCount != 0)//Déclenchement de la rotation missile (spécifique)
 		{
 			foreach (Transform child in missiles.transform)
 			{	
@@ -443,7 +443,7 @@ public class RotationController : MonoBehaviour {
 			}
 		}
 		//change missiles monde 4
-		if(gameControllerScript.numMonde == 4 && missilesLaunchers.transform.childCount != 0)
+		if(gameControllerScript.numMonde == 4 && missilesLaunchers != null && missilesLaunchers.transform.childCount != 0)
 		{
 			foreach (Transform child in missilesLaunchers.transform) 
 			{
@@ -470,7 +470,7 @@ public class RotationController : MonoBehaviour {
 			}
 		}
 		//reorganisation des points de deplacements des platform slide 1
-		if(gameControllerScript.numMonde == 2 || gameControllerScript.numMonde == 6)
+		if((gameControllerScript.numMonde == 2 || gameControllerScript.numMonde == 6) && movings != null)
 		{
 			foreach (Transform child in movings.transform) 
 			{
@@ -478,7 +478,7 @@ public class RotationController : MonoBehaviour {
 			}
 		}
 		//relancement velocity missile monde 5
-		if(gameControllerScript.numMonde == 5 && missiles.transform.childCount != 0)
+		if(gameControllerScript.numMonde == 5 && missiles != null && missiles.transform.childCount != 0)
 		{
 			foreach (Transform child in missiles.transform)
 			{	
