@@ -77,6 +77,7 @@ public class MechanicsTests {
 		o.WriteLine($"left {l} -> {left.transform.position.x}, right {r} -> {right.transform.position.x}, far {f} -> {far.transform.position.x}");
 		Assert.True(left.transform.position.x < l - 1);
 		Assert.True(right.transform.position.x > r + 1);
+		Assert.Equal(l - left.transform.position.x, right.transform.position.x - r, 1); // à même distance, même poussée
 		Assert.InRange(far.transform.position.x, f - 0.3f, f + 0.3f);
 	}
 

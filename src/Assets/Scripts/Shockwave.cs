@@ -54,7 +54,7 @@ public class Shockwave : MonoBehaviour {
 			Debug.Log ("New X = " + dirX + " EEEEET dir.x = " + dir.x);
 			Debug.Log ("New Y = " + dirY + " EEEEET dir.y = " + dir.y);
 			
-			float forceDir = (1 - dir.x/radius)*(1 - dir.y/radius);
+			float forceDir = (1 - Mathf.Abs(dir.x)/radius)*(1 - Mathf.Abs(dir.y)/radius);
 			
 			Debug.Log ("LA FORCE = " + forceDir);
 			Vector2 newDir;
