@@ -168,20 +168,21 @@ public class EnemyTests {
 		return s;
 	}
 
-	// Il court, se tourne au mur et au bord, saute quand vridniX est à sa hauteur devant lui ; StopBabidabouwi l'arrête 2 s.
+	// Il court, se tourne au mur et au bord, saute quand vridniX est à sa hauteur devant ou derrière lui ; StopBabidabouwi l'arrête 2 s.
 	[Fact]
 	public void BabidabouwiRunsTurnsJumpsAndStops() {
-		BabidabouwiScript b = null, j = null;
-		Scene.Level(() => { Platform(); b = Babidabouwi(-10, 2.9f, 1); j = Babidabouwi(-4, -0.1f, 1); });
-		float min = 0, max = -20, top = 0;
+		BabidabouwiScript b = null, j = null, k = null;
+		Scene.Level(() => { Platform(); b = Babidabouwi(-10, 2.9f, 1); j = Babidabouwi(-4, -0.1f, 1); k = Babidabouwi(1.5f, -0.1f, 1); });
+		float min = 0, max = -20, top = 0, topBehind = 0;
 		for (int i = 0; i < 200; i++) {
 			Host.Frame();
-			min = Math.Min(min, b.transform.position.x); max = Math.Max(max, b.transform.position.x); top = Math.Max(top, j.transform.position.y);
+			min = Math.Min(min, b.transform.position.x); max = Math.Max(max, b.transform.position.x); top = Math.Max(top, j.transform.position.y); topBehind = Math.Max(topBehind, k.transform.position.y);
 			Assert.Equal(2.9f, b.transform.position.y, 1);
 		}
 		Assert.InRange(min, -12, -11);
 		Assert.InRange(max, -7.5f, -7);
 		Assert.InRange(top, 1, 7);
+		Assert.InRange(topBehind, 1, 7);
 		while (Math.Abs(b.transform.position.x + 9.5f) > 0.1f) Host.Frame();
 		b.StartCoroutine(b.StopBabidabouwi());
 		Host.Run(1.9f);

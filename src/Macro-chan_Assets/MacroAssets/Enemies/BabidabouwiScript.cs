@@ -172,7 +172,7 @@ public class BabidabouwiScript : EnemyScript {
 				walled = hit || hit2;
 
 				hitVridniX1 = Physics2D.Raycast (new Vector2 (transform.position.x + GetComponent<Collider2D>().bounds.size.x / 2.5f * speedDirection, transform.position.y + GetComponent<Collider2D>().bounds.size.y / 2.4f), new Vector2 (speedDirection / 2f * lengthRayVridniX, 0), lengthRayVridniX, whatIsVridniX);
-				hitVridniX2 = Physics2D.Raycast (new Vector2 (transform.position.x - GetComponent<Collider2D>().bounds.size.x / 2.5f * speedDirection, transform.position.y + GetComponent<Collider2D>().bounds.size.y / 2.4f), new Vector2 (-speedDirection / 2f * lengthRayVridniX, 0), -lengthRayVridniX, whatIsVridniX);
+				hitVridniX2 = Physics2D.Raycast (new Vector2 (transform.position.x - GetComponent<Collider2D>().bounds.size.x / 2.5f * speedDirection, transform.position.y + GetComponent<Collider2D>().bounds.size.y / 2.4f), new Vector2 (-speedDirection / 2f * lengthRayVridniX, 0), lengthRayVridniX, whatIsVridniX);
 
 				if (hitVridniX1 || hitVridniX2) {
 					Jump (_jumpForce);
