@@ -39,7 +39,10 @@ public class Breakable : MonoBehaviour
             EjectRampant();
             foreach (GameObject rampant in listRampant)
             {
-                Physics2D.IgnoreCollision(GetComponentsInChildren<Collider2D>()[1], rampant.GetComponents<Collider2D>()[0], true);
+                if (rampant != null)
+                {
+                    Physics2D.IgnoreCollision(GetComponentsInChildren<Collider2D>()[1], rampant.GetComponents<Collider2D>()[0], true);
+                }
                 transform.GetChild(1).gameObject.layer = 0;
             }
             StartCoroutine(ChangeCollider(0, value));
