@@ -30,16 +30,16 @@ public class ActionWait : MonoBehaviour {
 		_suite = suite;
 		_pause = pause;
 
-		StartCoroutine(Wait(time,resume));
+		StartCoroutine(Wait(time,resume,numCutscene,suite,pause));
 	}
 
 	//temps d'attente
-	IEnumerator Wait(float time, string resume){
+	IEnumerator Wait(float time, string resume, int numCutscene, bool suite, float pause){
 
 		yield return new WaitForSeconds(time);
 
-		if(_suite)
-		StartCoroutine(GameObject.Find("Manager_"+_numCutscene).GetComponent<CinematicManager>().WaitPause(_pause,"wait"+time+" "+resume));
+		if(suite)
+		StartCoroutine(GameObject.Find("Manager_"+numCutscene).GetComponent<CinematicManager>().WaitPause(pause,"wait"+time+" "+resume));
 
 	}
 
