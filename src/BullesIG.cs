@@ -39,6 +39,7 @@ public class BullesIG : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.5f);
         _content = LanguageManager.Instance.GetTextValue("DIG_" + _type + "_" + _key);
+        _canvasBulle.GetComponentInChildren<Text>().text = _content;
     }
 	
 	void FixedUpdate () {
