@@ -228,7 +228,7 @@ public class FollowerScript : MonoBehaviour
 					blocked = true;
 					blockX = true;
 
-					if (!firstX) {
+					if (!firstX && leader != null) {
 						if (leader.position.y - transform.position.y > 0) {
 							sensY = 1;
 						} else {
@@ -239,7 +239,7 @@ public class FollowerScript : MonoBehaviour
 					dirBlocked = new Vector2 (0, sensY);
 					firstX = true;
 
-				} else if (!doubleBlocked) {
+				} else if (!doubleBlocked && leader != null) {
 					DoubleBlocked ();
 				}
 				
@@ -266,7 +266,7 @@ public class FollowerScript : MonoBehaviour
 					blocked = true;
 					blockY = true;
 					
-					if (!firstY) {
+					if (!firstY && leader != null) {
 						
 						if (leader.position.x - transform.position.x > 0) {
 							sensX = 1;
@@ -278,7 +278,7 @@ public class FollowerScript : MonoBehaviour
 					dirBlocked = new Vector2 (sensX, 0);
 					firstY = true;
 					
-				} else if (!doubleBlocked) {
+				} else if (!doubleBlocked && leader != null) {
 					DoubleBlocked ();
 				}
 			}
