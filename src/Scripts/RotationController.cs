@@ -487,7 +487,7 @@ public class RotationController : MonoBehaviour {
 		}
 
 		Vector3 rot = nextRotation.eulerAngles;
-		if(rot.z > -30 && rot.z < 30)
+		if((rot.z > -30 && rot.z < 30) || rot.z > 330)
 		{
 			nextRotation.eulerAngles = new Vector3 (0,0,0);
 		}
