@@ -491,7 +491,7 @@ public class RotationController : MonoBehaviour {
 		{
 			nextRotation.eulerAngles = new Vector3 (0,0,0);
 		}
-		if(rot.z > 60 && rot.z < 90 )
+		if(rot.z > 60 && rot.z < 120 )
 		{
 			nextRotation.eulerAngles = new Vector3 (0,0,90);
 		}
