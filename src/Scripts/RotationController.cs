@@ -610,6 +610,7 @@ public class RotationController : MonoBehaviour {
 
 	void SpawnNewZoneRotation()
 	{
+		rotationBalls.Clear();
 		foreach (Transform child in GameObject.Find("Rotations").transform) 
 		{
 			rotationBalls.Add(child.gameObject);
