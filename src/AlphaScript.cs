@@ -17,6 +17,7 @@ public class AlphaScript : EnemyScript {
     
     private float timeElapsed;
     private float timeStop;
+    private int timeMaxStop;
     public LayerMask whatIsWall;
     public LayerMask whatIsGround;
     public LayerMask whatIsEnemy;
@@ -57,6 +58,7 @@ public class AlphaScript : EnemyScript {
 		immobile = false;
 		catapulted = false;
 		timeElapsed = 0;
+		timeMaxStop = Random.Range(6, 10);
 		justCatapulted = false;
 		belowCeiling = false;
 		enemyBelow = false;
@@ -135,7 +137,7 @@ public class AlphaScript : EnemyScript {
 		} else if (grounded) {
 				GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
 		}
-		if (timeStop > Random.Range(6, 10)) {
+		if (timeStop > timeMaxStop) {
 				StartCoroutine(StopHoop());
 		}
 	}
@@ -167,6 +169,7 @@ public class AlphaScript : EnemyScript {
             }
             transform.localScale = theScale;
         }
+		timeMaxStop = Random.Range(6, 10);
 		immobile = false;
 	}
 
