@@ -63,7 +63,7 @@ public class DataControl : MonoBehaviour {
     public void Load(){
         if(File.Exists(Application.dataPath + "/data.dat")){
             FileStream file = File.Open(Application.dataPath + "/data.dat", FileMode.Open);
-            BinaryReader reader = new BinaryReader(file);
+            using BinaryReader reader = new BinaryReader(file);
 
             PlayerData play = new PlayerData();
             play.nomLevel = reader.ReadString();
