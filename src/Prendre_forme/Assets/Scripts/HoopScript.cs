@@ -243,7 +243,7 @@ public class HoopScript : EnemyScript
 	{
 
 		yield return new WaitForSeconds (5);
-		maxSpeed = 2;
+		maxSpeed = maxSpeed2 - 2; // la vitesse réglée (maxSpeed2 vaut maxSpeed + 2 depuis Start)
 		immobile = false;
 		anim.SetBool ("Depart", true);
 	}
@@ -337,7 +337,7 @@ public class HoopScript : EnemyScript
 	IEnumerator WaitGetUp()
 	{
 		yield return new WaitForSeconds (0.5f);
-		maxSpeed = 2;
+		maxSpeed = maxSpeed2 - 2; // la vitesse réglée (maxSpeed2 vaut maxSpeed + 2 depuis Start)
 		yield return new WaitForSeconds (0.05f);
 		
 		immobile = false;
