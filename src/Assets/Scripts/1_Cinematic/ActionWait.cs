@@ -3,11 +3,6 @@ using System.Collections;
 
 public class ActionWait : MonoBehaviour {
 
-	int _numCutscene;
-
-	bool _suite;
-	float _pause;
-
 	[System.Serializable]
 	public class WaitData : ActionCinematic{
 
@@ -25,11 +20,6 @@ public class ActionWait : MonoBehaviour {
 	}
 
 	public void WaitTime(int numCutscene, float time, bool suite = false, float pause = 0, string resume = ""){
-		_numCutscene = numCutscene;
-		
-		_suite = suite;
-		_pause = pause;
-
 		StartCoroutine(Wait(time,resume,numCutscene,suite,pause));
 	}
 

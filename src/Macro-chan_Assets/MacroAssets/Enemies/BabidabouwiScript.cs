@@ -164,14 +164,8 @@ public class BabidabouwiScript : EnemyScript {
 				}
 				
 				//debut raycast
-				if (grounded) {
-					hit = Physics2D.Raycast (new Vector2 (transform.position.x + GetComponent<Collider2D>().bounds.size.x / 2.5f * speedDirection, transform.position.y + GetComponent<Collider2D>().bounds.size.y / 2.5f), new Vector2 (speedDirection / 2f * lengthRay, -1 * lengthRay), lengthRay, whatIsWall);
-					hit2 = Physics2D.Raycast (new Vector2 (transform.position.x + GetComponent<Collider2D>().bounds.size.x / 2.5f * speedDirection, transform.position.y - GetComponent<Collider2D>().bounds.size.y / 2.5f), new Vector2 (speedDirection / 2f * lengthRay, 1 * lengthRay), lengthRay, whatIsWall);
-				}
-				else {
-					hit = Physics2D.Raycast (new Vector2 (transform.position.x + GetComponent<Collider2D>().bounds.size.x / 2.5f * speedDirection, transform.position.y + GetComponent<Collider2D>().bounds.size.y / 2.5f), new Vector2 (speedDirection / 2f * lengthRay, -1 * lengthRay), lengthRay, whatIsWall);
-					hit2 = Physics2D.Raycast (new Vector2 (transform.position.x + GetComponent<Collider2D>().bounds.size.x / 2.5f * speedDirection, transform.position.y - GetComponent<Collider2D>().bounds.size.y / 2.5f), new Vector2 (speedDirection / 2f * lengthRay, 1 * lengthRay), lengthRay, whatIsWall);
-				}
+				hit = Physics2D.Raycast (new Vector2 (transform.position.x + GetComponent<Collider2D>().bounds.size.x / 2.5f * speedDirection, transform.position.y + GetComponent<Collider2D>().bounds.size.y / 2.5f), new Vector2 (speedDirection / 2f * lengthRay, -1 * lengthRay), lengthRay, whatIsWall);
+				hit2 = Physics2D.Raycast (new Vector2 (transform.position.x + GetComponent<Collider2D>().bounds.size.x / 2.5f * speedDirection, transform.position.y - GetComponent<Collider2D>().bounds.size.y / 2.5f), new Vector2 (speedDirection / 2f * lengthRay, 1 * lengthRay), lengthRay, whatIsWall);
 
 				walled = hit || hit2;
 
