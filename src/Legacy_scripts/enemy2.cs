@@ -255,9 +255,9 @@ public class Enemy2Script : EnemyScript {
 						//-----------------------------------------------------------------------------
 
 
-						hitSomething = (bool)hitUp || (bool)hitDown || (bool)hitLeft || (bool)hitRight;
+						hitSomething = hitUp || hitDown || hitLeft || hitRight;
 
-						if ((bool)hitSolUp || (bool)hitSolRight || (bool)hitSolLeft || (bool)hitSolDown)
+						if (hitSolUp || hitSolRight || hitSolLeft || hitSolDown)
 								timeVoid = 0f;
 
 						//---------------------------------------------------------
@@ -271,7 +271,7 @@ public class Enemy2Script : EnemyScript {
 				//------------------------------
 
 				if (!rotation) {
-						if (((bool)hitLeft || (bool)hitRight) && (state == 1 || state == 3)) {
+						if ((hitLeft || hitRight) && (state == 1 || state == 3)) {
 										rayOK = false;
 										coinInt = true;
 
@@ -281,13 +281,13 @@ public class Enemy2Script : EnemyScript {
 
 
 
-										if ((bool)hitLeft) {
+										if (hitLeft) {
 												state = 2;
 												nouvState = 2;
 										}
 
 
-										if ((bool)hitRight) {
+										if (hitRight) {
 												state = 4;
 												nouvState = 4;
 										}
@@ -302,7 +302,7 @@ public class Enemy2Script : EnemyScript {
 										hitLeft = Physics2D.Raycast(new Vector2(999, 999), new Vector2(999, 999));
 										hitRight = Physics2D.Raycast(new Vector2(999, 999), new Vector2(999, 999));
 						}
-						else if ((bool)hitUp || (bool)hitDown) {
+						else if (hitUp || hitDown) {
 								if (state == 2 || state == 4) {
 										rayOK = false;
 										coinInt = true;
@@ -310,13 +310,13 @@ public class Enemy2Script : EnemyScript {
 										sens *= -1;
 
 
-										if ((bool)hitUp) {
+										if (hitUp) {
 												state = 3;
 												nouvState = 3;
 										}
 
 
-										if ((bool)hitDown) {
+										if (hitDown) {
 												state = 1;
 												nouvState = 1;
 										}
@@ -340,22 +340,22 @@ public class Enemy2Script : EnemyScript {
 
 
 						if (state == 0) {
-								if ((bool)hitUp) {
+								if (hitUp) {
 										state = 3;
 
 								}
 
-								if ((bool)hitDown) {
+								if (hitDown) {
 										state = 1;
 
 								}
 
-								if ((bool)hitLeft) {
+								if (hitLeft) {
 										state = 2;
 
 								}
 
-								if ((bool)hitRight) {
+								if (hitRight) {
 										state = 4;
 
 								}
@@ -385,7 +385,7 @@ public class Enemy2Script : EnemyScript {
 
 							if (!catapulted) {
 								if (state == 1 || state == 3) {
-									if (!(bool)hitSolRight && (sens == -1 & pushed == false)) {
+									if (!hitSolRight && (sens == -1 & pushed == false)) {
 										tempoState = state;
 										state = 5;
 										GetComponent<Rigidbody2D>().velocity = new Vector2(0, (sensV) * (speed));
@@ -394,7 +394,7 @@ public class Enemy2Script : EnemyScript {
 
 								}
 								if (state == 1 || state == 3) {
-									if (!(bool)hitSolLeft && (sens == 1 & pushed == false)) {
+									if (!hitSolLeft && (sens == 1 & pushed == false)) {
 										tempoState = state;
 										state = 5;
 										GetComponent<Rigidbody2D>().velocity = new Vector2(0, (sensV) * (speed));
@@ -404,7 +404,7 @@ public class Enemy2Script : EnemyScript {
 
 								}
 								if (state == 2 || state == 4) {
-									if (!(bool)hitSolUp && (sensV == -1 && pushed == false)) {
+									if (!hitSolUp && (sensV == -1 && pushed == false)) {
 										tempoState = state;
 										state = 5;
 										GetComponent<Rigidbody2D>().velocity = new Vector2((sens) * (speed), 0);
@@ -412,7 +412,7 @@ public class Enemy2Script : EnemyScript {
 									}
 								}
 								if (state == 2 || state == 4) {
-									if (!(bool)hitSolDown && (sensV == 1 && pushed == false)) {
+									if (!hitSolDown && (sensV == 1 && pushed == false)) {
 										tempoState = state;
 										state = 5;
 										GetComponent<Rigidbody2D>().velocity = new Vector2((sens) * (speed), 0);
@@ -427,13 +427,13 @@ public class Enemy2Script : EnemyScript {
 								hitSolDown = Physics2D.Raycast(new Vector2(transform.position.x, transform.position.y - (GetComponent<Collider2D>().bounds.size.y / 2) + 0.02f), new Vector2((GetComponent<Collider2D>().bounds.size.y / 2 + 0.05f) * sensXRay, 0), GetComponent<Collider2D>().bounds.size.x / 2 + 0.06f, whatIsWall);
 
 								if (state == 5) {
-										if (((bool)hitSolRight && sens == -1) || ((bool)hitSolLeft && sens == 1 && (nouvState == 1 || nouvState == 3))) {
+										if ((hitSolRight && sens == -1) || (hitSolLeft && sens == 1 && (nouvState == 1 || nouvState == 3))) {
 												state = nouvState;
 												myFace.sprite = tabFace[state];
 												anim.SetInteger("State", state);
 												sensV *= -1;
 										}
-										if (((bool)hitSolUp && sensV == -1) || ((bool)hitSolDown && sensV == 1 && (nouvState == 2 || nouvState == 4))) {
+										if ((hitSolUp && sensV == -1) || (hitSolDown && sensV == 1 && (nouvState == 2 || nouvState == 4))) {
 												state = nouvState;
 												myFace.sprite = tabFace[state];
 												anim.SetInteger("State", state);
@@ -602,28 +602,28 @@ public class Enemy2Script : EnemyScript {
 	{
 		yield return new WaitForSeconds (0.5f);
 
-		if ((bool)Physics2D.OverlapCircle (new Vector2 (transform.position.x + 0.166f, transform.position.y), 0.05f, whatIsWall)) {
+		if (Physics2D.OverlapCircle (new Vector2 (transform.position.x + 0.166f, transform.position.y), 0.05f, whatIsWall)) {
 			state = 4;
 			sens = 1;
 			sensV = -1;
 			sensXRay = 1;
 			sensYRay = -1;
 		} 
-		if ((bool)Physics2D.OverlapCircle (new Vector2 (transform.position.x - 0.166f, transform.position.y), 0.05f, whatIsWall)) {
+		if (Physics2D.OverlapCircle (new Vector2 (transform.position.x - 0.166f, transform.position.y), 0.05f, whatIsWall)) {
 			state = 2;
 			sens = -1;
 			sensV = -1;
 			sensXRay = -1;
 			sensYRay = -1;
 		} 
-		if ((bool)Physics2D.OverlapCircle (new Vector2 (transform.position.x, transform.position.y + 0.166f), 0.05f, whatIsWall)) {
+		if (Physics2D.OverlapCircle (new Vector2 (transform.position.x, transform.position.y + 0.166f), 0.05f, whatIsWall)) {
 			state = 3;
 			sens = 1;
 			sensV = 1;
 			sensXRay = 1;
 			sensYRay = 1;
 		} 
-		if ((bool)Physics2D.OverlapCircle (new Vector2 (transform.position.x, transform.position.y - 0.166f), 0.05f, whatIsWall)) {
+		if (Physics2D.OverlapCircle (new Vector2 (transform.position.x, transform.position.y - 0.166f), 0.05f, whatIsWall)) {
 			state = 1;
 			sens = 1;
 			sensV = -1;

@@ -227,7 +227,7 @@ public class CharacterControllerScript : MonoBehaviour {
 				}
 			}
 			
-			onBreakable = Physics2D.OverlapCircle((Vector2)transform.position, 0.25f, whatIsBreakable);
+			onBreakable = Physics2D.OverlapCircle(transform.position, 0.25f, whatIsBreakable);
 			
 			
 			hitBreakable = Physics2D.Raycast(new Vector2(transform.position.x + GetComponent<Collider2D>().bounds.size.x / 2.5f * speedDirection, transform.position.y + GetComponent<Collider2D>().bounds.size.y / 4), new Vector2(speedDirection / 2f * lengthRay, -1 * lengthRay), lengthRay, whatIsBreakable);
@@ -585,7 +585,7 @@ public class CharacterControllerScript : MonoBehaviour {
 
 	public void CeilJump(bool stop = false){
 		if(onBreakable){
-			Physics2D.OverlapCircle((Vector2)transform.position, 0.25f, whatIsBreakable).transform.parent.gameObject.GetComponent<Breakable>().GoBreak();
+			Physics2D.OverlapCircle(transform.position, 0.25f, whatIsBreakable).transform.parent.gameObject.GetComponent<Breakable>().GoBreak();
 		}
 		if(IsDialog){
 			StartCoroutine(HideBouche(0f));
@@ -629,7 +629,7 @@ public class CharacterControllerScript : MonoBehaviour {
 			Flip();
 		} else {
 			if(onBreakable){
-				Physics2D.OverlapCircle((Vector2)transform.position, 0.25f, whatIsBreakable).transform.parent.gameObject.GetComponent<Breakable>().GoBreak();
+				Physics2D.OverlapCircle(transform.position, 0.25f, whatIsBreakable).transform.parent.gameObject.GetComponent<Breakable>().GoBreak();
 			}
 			if(GetComponent<Rigidbody2D>().velocity.y < -0.1f){
 				GetComponent<Rigidbody2D>().AddForce(new Vector2(0, jumpForce + bonusJump));

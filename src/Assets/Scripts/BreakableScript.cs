@@ -29,7 +29,7 @@ public class Breakable : MonoBehaviour
         for (int index = 1; index < les_renderer.GetComponentsInChildren<Transform>().Length; index++)
         {
             // (On set la variable ChangeEtat en true ou en false pour passer de l'état (2)Broken à l'état (1)Platform et inversement)
-            ((Transform)transform.GetComponentsInChildren<Transform>()[1].GetComponentsInChildren<Transform>()[index]).GetComponent<Animator>().SetBool("ChangeEtat", value);
+            transform.GetComponentsInChildren<Transform>()[1].GetComponentsInChildren<Transform>()[index].GetComponent<Animator>().SetBool("ChangeEtat", value);
             
         }
 

@@ -150,8 +150,8 @@ public class CharacterSecondScript : MonoBehaviour {
 			anim.SetBool("Ground", grounded);
 			
 			
-			hitCeiled = (bool)Physics2D.Raycast (new Vector2 (transform.position.x - 0.03f, transform.position.y + yRayCeil), new Vector2(0.1f, lengthRayCeil - 0.05f), lengthRayCeil, whatIsCeiling);
-			hitCeiled2 = (bool)Physics2D.Raycast (new Vector2 (transform.position.x + xRay - 0.07f, transform.position.y + yRayCeil - 0.03f), new Vector2(-0.1f, lengthRayCeil-0.02f), lengthRayCeil, whatIsCeiling);
+			hitCeiled = Physics2D.Raycast (new Vector2 (transform.position.x - 0.03f, transform.position.y + yRayCeil), new Vector2(0.1f, lengthRayCeil - 0.05f), lengthRayCeil, whatIsCeiling);
+			hitCeiled2 = Physics2D.Raycast (new Vector2 (transform.position.x + xRay - 0.07f, transform.position.y + yRayCeil - 0.03f), new Vector2(-0.1f, lengthRayCeil-0.02f), lengthRayCeil, whatIsCeiling);
 			
 			
 			if((hitCeiled || hitCeiled2) && !backdash && !ceilJump)

@@ -54,7 +54,7 @@ public class TraversableScript : MonoBehaviour
             // - 0 -> au dessus de la lane 
             // - 1 -> en dessous de la lane 
             // - 2 -> dedans
-            if ((state == 0 && (character.transform.position.y - ((Transform)character.GetComponentsInChildren<Transform>()[character.GetComponentsInChildren<Transform>().Length - 1]).GetComponent<Renderer>().bounds.size.y / 3.5f < transform.position.y + boundsX / 2)) || (state == 1 && (character.transform.position.y - ((Transform)character.GetComponentsInChildren<Transform>()[character.GetComponentsInChildren<Transform>().Length - 1]).GetComponent<Renderer>().bounds.size.y / 3 < transform.position.y + boundsY /2)))
+            if ((state == 0 && (character.transform.position.y - character.GetComponentsInChildren<Transform>()[character.GetComponentsInChildren<Transform>().Length - 1].GetComponent<Renderer>().bounds.size.y / 3.5f < transform.position.y + boundsX / 2)) || (state == 1 && (character.transform.position.y - character.GetComponentsInChildren<Transform>()[character.GetComponentsInChildren<Transform>().Length - 1].GetComponent<Renderer>().bounds.size.y / 3 < transform.position.y + boundsY /2)))
                 
             {
 				Physics2D.IgnoreCollision (GetComponent<Collider2D>(),character.GetComponent<Collider2D>());
