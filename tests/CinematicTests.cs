@@ -1,4 +1,4 @@
-// Cutscenes (jobs 28-31): "Actions_N" holds the actions as the editor fills them, "Manager_N" plays them by order,
+// Cutscenes: "Actions_N" holds the actions as the editor fills them, "Manager_N" plays them by order,
 // "CinematicScripts" (found through the Bibliotheque) does each action.
 using UnityEngine;
 using UnityEngine.SceneManagement;

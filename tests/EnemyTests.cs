@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Les ennemis (jobs 5-9) : marcheurs, Babidabouwi, rampant, Toutou, fantôme, joués dans un niveau.
+// Les ennemis : marcheurs, Babidabouwi, rampant, Toutou, fantôme, joués dans un niveau.
 public class EnemyTests {
 	// Un marcheur : GroundCheck sous son collider ; le Hoop a [1] bouche, [2] [3] corps et son Visuel en dernier.
 	static EnemyScript Walker(Type type, float x, float y, int sens, float speed = 2) {

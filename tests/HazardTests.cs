@@ -1,4 +1,4 @@
-// Hazards and level mechanics (jobs 10-16): each built as a level designer would, started as the player would.
+// Hazards and level mechanics: each built as a level designer would, started as the player would.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 17-22: crate, shockwave, exit, switches, wall contacts and cinematic fall, painting.
+// Level mechanics: crate, shockwave, exit, switches, wall contacts and cinematic fall, painting.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;

@@ -1,4 +1,4 @@
-// The player's jobs (1-4): run/turn/jump, the end of the level, the second controller, the animation events.
+// The player: run/turn/jump, the end of the level, the second controller, the animation events.
 using UnityEngine;
 using Xunit;
 
