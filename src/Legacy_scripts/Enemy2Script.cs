@@ -86,9 +86,9 @@ public class Enemy2Script : EnemyScript {
 
 		timeStuck = 0f;
 
-		foreach(Transform editorTransform in Bibliotheque.bibliotheque["enemy2"].transform)
+		foreach(Transform rampant in Bibliotheque.bibliotheque["enemy2"].transform)
 		{
-			Physics2D.IgnoreCollision(GetComponent<Collider2D>(), editorTransform.GetComponent<Collider2D>(), true);
+			Physics2D.IgnoreCollision(GetComponent<Collider2D>(), rampant.GetComponent<Collider2D>(), true);
 		}
 
 
