@@ -167,7 +167,7 @@ public class Enemy1Script : EnemyScript {
 			if(GetComponent<Rigidbody2D>().velocity.x > -0.5) {
 				if (GetComponent<Rigidbody2D>().velocity.y < 0.5) {
 					if(GetComponent<Rigidbody2D>().velocity.y > -0.5) {
-						timeElapsed = timeElapsed += Time.deltaTime;
+						timeElapsed += Time.deltaTime;
 					}
 				}
 			}
